@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+namespace EQlib.Differentiation
+{
+  /// <summary>
+  /// Immutable triple of D11Scalar components. Constructors reject null components, but
+  /// default(D11Vector3) and new D11Vector3() bypass them and leave all three fields null.
+  /// </summary>
+  [DebuggerDisplay("[{X}, {Y}, {Z}]")]
+  public struct D11Vector3
+  {
+    public readonly D11Scalar X;
+    public readonly D11Scalar Y;
+    public readonly D11Scalar Z;
+
+    public D11Vector3(D11Scalar x, D11Scalar y, D11Scalar z)
+    {
+      this.X = x ?? throw new ArgumentNullException(nameof(x));
+      this.Y = y ?? throw new ArgumentNullException(nameof(y));
+      this.Z = z ?? throw new ArgumentNullException(nameof(z));
+    }
+
+    /// <summary>
+    /// Deconstructs the tuple and applies the same null check as the three-argument constructor. It
+    /// throws NullReferenceException with the component name, not ArgumentNullException.
+    /// </summary>
+    public D11Vector3((D11Scalar, D11Scalar, D11Scalar) xyz)
+    {
+      var (x, y, z) = xyz;
+      this.X = x ?? throw new NullReferenceException(nameof(x));
+      this.Y = y ?? throw new NullReferenceException(nameof(y));
+      this.Z = z ?? throw new NullReferenceException(nameof(z));
+    }
+
+    /// <summary>
+    /// Only indices 0, 1 and 2 map to X, Y and Z. Any other value, including negatives, throws
+    /// IndexOutOfRangeException.
+    /// </summary>
+    public D11Scalar this[int index]
+    {
+      get
+      {
+        return index switch {
+          0 => this.X,
+          1 => this.Y,
+          2 => this.Z,
+          _ => throw new IndexOutOfRangeException(),
+        };
+      }
+    }
+
+    /// <summary>
+    /// Each component is scaled by the same factor, so a zero factor gives a zero vector.
+    /// </summary>
+    public static D11Vector3 operator *(double rhs, D11Vector3 lhs)
+    {
+      var X = lhs.X * rhs;
+      var Y = lhs.Y * rhs;
+      var Z = lhs.Z * rhs;
+      return new D11Vector3(X, Y, Z);
+    }
+
+    public static D11Vector3 operator *(D11Scalar rhs, D11Vector3 lhs)
+    {
+      var X = lhs.X * rhs;
+      var Y = lhs.Y * rhs;
+      var Z = lhs.Z * rhs;
+      return new D11Vector3(X, Y, Z);
+    }
+
+    /// <summary>
+    /// Forwards to the scalar-first overload, so both operand orders give the same result.
+    /// </summary>
+    public static D11Vector3 operator *(D11Vector3 rhs, D11Scalar lhs) => lhs * rhs;
+
+    public static D11Vector3 operator +(D11Vector3 lhs, D11Vector3 rhs)
+    {
+      var X = lhs.X + rhs.X;
+      var Y = lhs.Y + rhs.Y;
+      var Z = lhs.Z + rhs.Z;
+      return new D11Vector3(X, Y, Z);
+    }
+
+    public static D11Vector3 operator -(D11Vector3 lhs, D11Vector3 rhs)
+    {
+      var X = lhs.X - rhs.X;
+      var Y = lhs.Y - rhs.Y;
+      var Z = lhs.Z - rhs.Z;
+      return new D11Vector3(X, Y, Z);
+    }
+
+    /// <summary>
+    /// Forwards to the double-first overload, so both operand orders give the same result.
+    /// </summary>
+    public static D11Vector3 operator *(D11Vector3 lhs, double rhs) => rhs * lhs;
+
+    public static D11Vector3 operator /(D11Vector3 lhs, double rhs)
+    {
+      var X = lhs.X / rhs;
+      var Y = lhs.Y / rhs;
+      var Z = lhs.Z / rhs;
+      return new D11Vector3(X, Y, Z);
+    }
+
+    public static D11Vector3 operator /(D11Vector3 lhs, D11Scalar rhs)
+    {
+      var X = lhs.X / rhs;
+      var Y = lhs.Y / rhs;
+      var Z = lhs.Z / rhs;
+      return new D11Vector3(X, Y, Z);
+    }
+  }
+}

@@ -1,0 +1,122 @@
+namespace EQlib.Differentiation {
+    public static partial class LinearAlgebraD {
+        /// <summary>
+        /// Returns f = X² + Y² + Z² with its gradient and Hessian over twelve variables, applying
+        /// the product rule to each component. Example: for v = (3, 4, 0), the value is 25, and the
+        /// gradient factors are 2X = 6, 2Y = 8, 2Z = 0.
+        /// </summary>
+        public static DD12Scalar SquaredNorm(DD12Vector3 v) {
+            // The constructor receives only the value, so every derivative slot must be assigned
+            // below. Any slot left out keeps whatever the constructor put there rather than its
+            // true derivative.
+            DD12Scalar retval = new DD12Scalar(v.X.Constant * v.X.Constant + v.Y.Constant * v.Y.Constant + v.Z.Constant * v.Z.Constant);
+            // First derivative calculation
+            double c2h2 = v.X.Constant * 2;
+            double c2k2 = v.Y.Constant * 2;
+            double c2l2 = v.Z.Constant * 2;
+            // At a zero vector every first derivative here is zero, because each term is scaled by
+            // a zero component value.
+            retval.D0 = c2h2 * v.X.D0 + c2k2 * v.Y.D0 + c2l2 * v.Z.D0;
+            retval.D1 = c2h2 * v.X.D1 + c2k2 * v.Y.D1 + c2l2 * v.Z.D1;
+            retval.D2 = c2h2 * v.X.D2 + c2k2 * v.Y.D2 + c2l2 * v.Z.D2;
+            retval.D3 = c2h2 * v.X.D3 + c2k2 * v.Y.D3 + c2l2 * v.Z.D3;
+            retval.D4 = c2h2 * v.X.D4 + c2k2 * v.Y.D4 + c2l2 * v.Z.D4;
+            retval.D5 = c2h2 * v.X.D5 + c2k2 * v.Y.D5 + c2l2 * v.Z.D5;
+            retval.D6 = c2h2 * v.X.D6 + c2k2 * v.Y.D6 + c2l2 * v.Z.D6;
+            retval.D7 = c2h2 * v.X.D7 + c2k2 * v.Y.D7 + c2l2 * v.Z.D7;
+            retval.D8 = c2h2 * v.X.D8 + c2k2 * v.Y.D8 + c2l2 * v.Z.D8;
+            retval.D9 = c2h2 * v.X.D9 + c2k2 * v.Y.D9 + c2l2 * v.Z.D9;
+            retval.D10 = c2h2 * v.X.D10 + c2k2 * v.Y.D10 + c2l2 * v.Z.D10;
+            retval.D11 = c2h2 * v.X.D11 + c2k2 * v.Y.D11 + c2l2 * v.Z.D11;
+            // Second derivative calculation
+            retval.D0D0 = c2h2 * v.X.D0D0 + c2k2 * v.Y.D0D0 + c2l2 * v.Z.D0D0 + 2 * (v.X.D0 * v.X.D0) + 2 * (v.Y.D0 * v.Y.D0) + 2 * (v.Z.D0 * v.Z.D0);
+            // Mixed terms use d²f/dDi dDj = 2·X·X_ij + 2·X_i·X_j, and the same for Y and Z. The
+            // second part is the outer product of the component gradients. It keeps the Hessian
+            // nonzero even when the vector itself is zero.
+            retval.D0D1 = c2h2 * v.X.D0D1 + c2k2 * v.Y.D0D1 + c2l2 * v.Z.D0D1 + 2 * (v.X.D0 * v.X.D1) + 2 * (v.Y.D0 * v.Y.D1) + 2 * (v.Z.D0 * v.Z.D1);
+            retval.D0D2 = c2h2 * v.X.D0D2 + c2k2 * v.Y.D0D2 + c2l2 * v.Z.D0D2 + 2 * (v.X.D0 * v.X.D2) + 2 * (v.Y.D0 * v.Y.D2) + 2 * (v.Z.D0 * v.Z.D2);
+            retval.D0D3 = c2h2 * v.X.D0D3 + c2k2 * v.Y.D0D3 + c2l2 * v.Z.D0D3 + 2 * (v.X.D0 * v.X.D3) + 2 * (v.Y.D0 * v.Y.D3) + 2 * (v.Z.D0 * v.Z.D3);
+            retval.D0D4 = c2h2 * v.X.D0D4 + c2k2 * v.Y.D0D4 + c2l2 * v.Z.D0D4 + 2 * (v.X.D0 * v.X.D4) + 2 * (v.Y.D0 * v.Y.D4) + 2 * (v.Z.D0 * v.Z.D4);
+            retval.D0D5 = c2h2 * v.X.D0D5 + c2k2 * v.Y.D0D5 + c2l2 * v.Z.D0D5 + 2 * (v.X.D0 * v.X.D5) + 2 * (v.Y.D0 * v.Y.D5) + 2 * (v.Z.D0 * v.Z.D5);
+            retval.D0D6 = c2h2 * v.X.D0D6 + c2k2 * v.Y.D0D6 + c2l2 * v.Z.D0D6 + 2 * (v.X.D0 * v.X.D6) + 2 * (v.Y.D0 * v.Y.D6) + 2 * (v.Z.D0 * v.Z.D6);
+            retval.D0D7 = c2h2 * v.X.D0D7 + c2k2 * v.Y.D0D7 + c2l2 * v.Z.D0D7 + 2 * (v.X.D0 * v.X.D7) + 2 * (v.Y.D0 * v.Y.D7) + 2 * (v.Z.D0 * v.Z.D7);
+            retval.D0D8 = c2h2 * v.X.D0D8 + c2k2 * v.Y.D0D8 + c2l2 * v.Z.D0D8 + 2 * (v.X.D0 * v.X.D8) + 2 * (v.Y.D0 * v.Y.D8) + 2 * (v.Z.D0 * v.Z.D8);
+            retval.D0D9 = c2h2 * v.X.D0D9 + c2k2 * v.Y.D0D9 + c2l2 * v.Z.D0D9 + 2 * (v.X.D0 * v.X.D9) + 2 * (v.Y.D0 * v.Y.D9) + 2 * (v.Z.D0 * v.Z.D9);
+            retval.D0D10 = c2h2 * v.X.D0D10 + c2k2 * v.Y.D0D10 + c2l2 * v.Z.D0D10 + 2 * (v.X.D0 * v.X.D10) + 2 * (v.Y.D0 * v.Y.D10) + 2 * (v.Z.D0 * v.Z.D10);
+            retval.D0D11 = c2h2 * v.X.D0D11 + c2k2 * v.Y.D0D11 + c2l2 * v.Z.D0D11 + 2 * (v.X.D0 * v.X.D11) + 2 * (v.Y.D0 * v.Y.D11) + 2 * (v.Z.D0 * v.Z.D11);
+            // On the diagonal the product term becomes 2·(X_i)², which is never negative. Where
+            // the components' own second derivatives are zero, as for components linear in the
+            // variables, the diagonal is therefore nonnegative.
+            retval.D1D1 = c2h2 * v.X.D1D1 + c2k2 * v.Y.D1D1 + c2l2 * v.Z.D1D1 + 2 * (v.X.D1 * v.X.D1) + 2 * (v.Y.D1 * v.Y.D1) + 2 * (v.Z.D1 * v.Z.D1);
+            retval.D1D2 = c2h2 * v.X.D1D2 + c2k2 * v.Y.D1D2 + c2l2 * v.Z.D1D2 + 2 * (v.X.D1 * v.X.D2) + 2 * (v.Y.D1 * v.Y.D2) + 2 * (v.Z.D1 * v.Z.D2);
+            retval.D1D3 = c2h2 * v.X.D1D3 + c2k2 * v.Y.D1D3 + c2l2 * v.Z.D1D3 + 2 * (v.X.D1 * v.X.D3) + 2 * (v.Y.D1 * v.Y.D3) + 2 * (v.Z.D1 * v.Z.D3);
+            retval.D1D4 = c2h2 * v.X.D1D4 + c2k2 * v.Y.D1D4 + c2l2 * v.Z.D1D4 + 2 * (v.X.D1 * v.X.D4) + 2 * (v.Y.D1 * v.Y.D4) + 2 * (v.Z.D1 * v.Z.D4);
+            retval.D1D5 = c2h2 * v.X.D1D5 + c2k2 * v.Y.D1D5 + c2l2 * v.Z.D1D5 + 2 * (v.X.D1 * v.X.D5) + 2 * (v.Y.D1 * v.Y.D5) + 2 * (v.Z.D1 * v.Z.D5);
+            retval.D1D6 = c2h2 * v.X.D1D6 + c2k2 * v.Y.D1D6 + c2l2 * v.Z.D1D6 + 2 * (v.X.D1 * v.X.D6) + 2 * (v.Y.D1 * v.Y.D6) + 2 * (v.Z.D1 * v.Z.D6);
+            retval.D1D7 = c2h2 * v.X.D1D7 + c2k2 * v.Y.D1D7 + c2l2 * v.Z.D1D7 + 2 * (v.X.D1 * v.X.D7) + 2 * (v.Y.D1 * v.Y.D7) + 2 * (v.Z.D1 * v.Z.D7);
+            retval.D1D8 = c2h2 * v.X.D1D8 + c2k2 * v.Y.D1D8 + c2l2 * v.Z.D1D8 + 2 * (v.X.D1 * v.X.D8) + 2 * (v.Y.D1 * v.Y.D8) + 2 * (v.Z.D1 * v.Z.D8);
+            retval.D1D9 = c2h2 * v.X.D1D9 + c2k2 * v.Y.D1D9 + c2l2 * v.Z.D1D9 + 2 * (v.X.D1 * v.X.D9) + 2 * (v.Y.D1 * v.Y.D9) + 2 * (v.Z.D1 * v.Z.D9);
+            retval.D1D10 = c2h2 * v.X.D1D10 + c2k2 * v.Y.D1D10 + c2l2 * v.Z.D1D10 + 2 * (v.X.D1 * v.X.D10) + 2 * (v.Y.D1 * v.Y.D10) + 2 * (v.Z.D1 * v.Z.D10);
+            retval.D1D11 = c2h2 * v.X.D1D11 + c2k2 * v.Y.D1D11 + c2l2 * v.Z.D1D11 + 2 * (v.X.D1 * v.X.D11) + 2 * (v.Y.D1 * v.Y.D11) + 2 * (v.Z.D1 * v.Z.D11);
+            retval.D2D2 = c2h2 * v.X.D2D2 + c2k2 * v.Y.D2D2 + c2l2 * v.Z.D2D2 + 2 * (v.X.D2 * v.X.D2) + 2 * (v.Y.D2 * v.Y.D2) + 2 * (v.Z.D2 * v.Z.D2);
+            retval.D2D3 = c2h2 * v.X.D2D3 + c2k2 * v.Y.D2D3 + c2l2 * v.Z.D2D3 + 2 * (v.X.D2 * v.X.D3) + 2 * (v.Y.D2 * v.Y.D3) + 2 * (v.Z.D2 * v.Z.D3);
+            retval.D2D4 = c2h2 * v.X.D2D4 + c2k2 * v.Y.D2D4 + c2l2 * v.Z.D2D4 + 2 * (v.X.D2 * v.X.D4) + 2 * (v.Y.D2 * v.Y.D4) + 2 * (v.Z.D2 * v.Z.D4);
+            retval.D2D5 = c2h2 * v.X.D2D5 + c2k2 * v.Y.D2D5 + c2l2 * v.Z.D2D5 + 2 * (v.X.D2 * v.X.D5) + 2 * (v.Y.D2 * v.Y.D5) + 2 * (v.Z.D2 * v.Z.D5);
+            retval.D2D6 = c2h2 * v.X.D2D6 + c2k2 * v.Y.D2D6 + c2l2 * v.Z.D2D6 + 2 * (v.X.D2 * v.X.D6) + 2 * (v.Y.D2 * v.Y.D6) + 2 * (v.Z.D2 * v.Z.D6);
+            retval.D2D7 = c2h2 * v.X.D2D7 + c2k2 * v.Y.D2D7 + c2l2 * v.Z.D2D7 + 2 * (v.X.D2 * v.X.D7) + 2 * (v.Y.D2 * v.Y.D7) + 2 * (v.Z.D2 * v.Z.D7);
+            retval.D2D8 = c2h2 * v.X.D2D8 + c2k2 * v.Y.D2D8 + c2l2 * v.Z.D2D8 + 2 * (v.X.D2 * v.X.D8) + 2 * (v.Y.D2 * v.Y.D8) + 2 * (v.Z.D2 * v.Z.D8);
+            retval.D2D9 = c2h2 * v.X.D2D9 + c2k2 * v.Y.D2D9 + c2l2 * v.Z.D2D9 + 2 * (v.X.D2 * v.X.D9) + 2 * (v.Y.D2 * v.Y.D9) + 2 * (v.Z.D2 * v.Z.D9);
+            retval.D2D10 = c2h2 * v.X.D2D10 + c2k2 * v.Y.D2D10 + c2l2 * v.Z.D2D10 + 2 * (v.X.D2 * v.X.D10) + 2 * (v.Y.D2 * v.Y.D10) + 2 * (v.Z.D2 * v.Z.D10);
+            retval.D2D11 = c2h2 * v.X.D2D11 + c2k2 * v.Y.D2D11 + c2l2 * v.Z.D2D11 + 2 * (v.X.D2 * v.X.D11) + 2 * (v.Y.D2 * v.Y.D11) + 2 * (v.Z.D2 * v.Z.D11);
+            retval.D3D3 = c2h2 * v.X.D3D3 + c2k2 * v.Y.D3D3 + c2l2 * v.Z.D3D3 + 2 * (v.X.D3 * v.X.D3) + 2 * (v.Y.D3 * v.Y.D3) + 2 * (v.Z.D3 * v.Z.D3);
+            retval.D3D4 = c2h2 * v.X.D3D4 + c2k2 * v.Y.D3D4 + c2l2 * v.Z.D3D4 + 2 * (v.X.D3 * v.X.D4) + 2 * (v.Y.D3 * v.Y.D4) + 2 * (v.Z.D3 * v.Z.D4);
+            retval.D3D5 = c2h2 * v.X.D3D5 + c2k2 * v.Y.D3D5 + c2l2 * v.Z.D3D5 + 2 * (v.X.D3 * v.X.D5) + 2 * (v.Y.D3 * v.Y.D5) + 2 * (v.Z.D3 * v.Z.D5);
+            retval.D3D6 = c2h2 * v.X.D3D6 + c2k2 * v.Y.D3D6 + c2l2 * v.Z.D3D6 + 2 * (v.X.D3 * v.X.D6) + 2 * (v.Y.D3 * v.Y.D6) + 2 * (v.Z.D3 * v.Z.D6);
+            retval.D3D7 = c2h2 * v.X.D3D7 + c2k2 * v.Y.D3D7 + c2l2 * v.Z.D3D7 + 2 * (v.X.D3 * v.X.D7) + 2 * (v.Y.D3 * v.Y.D7) + 2 * (v.Z.D3 * v.Z.D7);
+            retval.D3D8 = c2h2 * v.X.D3D8 + c2k2 * v.Y.D3D8 + c2l2 * v.Z.D3D8 + 2 * (v.X.D3 * v.X.D8) + 2 * (v.Y.D3 * v.Y.D8) + 2 * (v.Z.D3 * v.Z.D8);
+            retval.D3D9 = c2h2 * v.X.D3D9 + c2k2 * v.Y.D3D9 + c2l2 * v.Z.D3D9 + 2 * (v.X.D3 * v.X.D9) + 2 * (v.Y.D3 * v.Y.D9) + 2 * (v.Z.D3 * v.Z.D9);
+            retval.D3D10 = c2h2 * v.X.D3D10 + c2k2 * v.Y.D3D10 + c2l2 * v.Z.D3D10 + 2 * (v.X.D3 * v.X.D10) + 2 * (v.Y.D3 * v.Y.D10) + 2 * (v.Z.D3 * v.Z.D10);
+            retval.D3D11 = c2h2 * v.X.D3D11 + c2k2 * v.Y.D3D11 + c2l2 * v.Z.D3D11 + 2 * (v.X.D3 * v.X.D11) + 2 * (v.Y.D3 * v.Y.D11) + 2 * (v.Z.D3 * v.Z.D11);
+            retval.D4D4 = c2h2 * v.X.D4D4 + c2k2 * v.Y.D4D4 + c2l2 * v.Z.D4D4 + 2 * (v.X.D4 * v.X.D4) + 2 * (v.Y.D4 * v.Y.D4) + 2 * (v.Z.D4 * v.Z.D4);
+            retval.D4D5 = c2h2 * v.X.D4D5 + c2k2 * v.Y.D4D5 + c2l2 * v.Z.D4D5 + 2 * (v.X.D4 * v.X.D5) + 2 * (v.Y.D4 * v.Y.D5) + 2 * (v.Z.D4 * v.Z.D5);
+            retval.D4D6 = c2h2 * v.X.D4D6 + c2k2 * v.Y.D4D6 + c2l2 * v.Z.D4D6 + 2 * (v.X.D4 * v.X.D6) + 2 * (v.Y.D4 * v.Y.D6) + 2 * (v.Z.D4 * v.Z.D6);
+            retval.D4D7 = c2h2 * v.X.D4D7 + c2k2 * v.Y.D4D7 + c2l2 * v.Z.D4D7 + 2 * (v.X.D4 * v.X.D7) + 2 * (v.Y.D4 * v.Y.D7) + 2 * (v.Z.D4 * v.Z.D7);
+            retval.D4D8 = c2h2 * v.X.D4D8 + c2k2 * v.Y.D4D8 + c2l2 * v.Z.D4D8 + 2 * (v.X.D4 * v.X.D8) + 2 * (v.Y.D4 * v.Y.D8) + 2 * (v.Z.D4 * v.Z.D8);
+            retval.D4D9 = c2h2 * v.X.D4D9 + c2k2 * v.Y.D4D9 + c2l2 * v.Z.D4D9 + 2 * (v.X.D4 * v.X.D9) + 2 * (v.Y.D4 * v.Y.D9) + 2 * (v.Z.D4 * v.Z.D9);
+            retval.D4D10 = c2h2 * v.X.D4D10 + c2k2 * v.Y.D4D10 + c2l2 * v.Z.D4D10 + 2 * (v.X.D4 * v.X.D10) + 2 * (v.Y.D4 * v.Y.D10) + 2 * (v.Z.D4 * v.Z.D10);
+            retval.D4D11 = c2h2 * v.X.D4D11 + c2k2 * v.Y.D4D11 + c2l2 * v.Z.D4D11 + 2 * (v.X.D4 * v.X.D11) + 2 * (v.Y.D4 * v.Y.D11) + 2 * (v.Z.D4 * v.Z.D11);
+            retval.D5D5 = c2h2 * v.X.D5D5 + c2k2 * v.Y.D5D5 + c2l2 * v.Z.D5D5 + 2 * (v.X.D5 * v.X.D5) + 2 * (v.Y.D5 * v.Y.D5) + 2 * (v.Z.D5 * v.Z.D5);
+            retval.D5D6 = c2h2 * v.X.D5D6 + c2k2 * v.Y.D5D6 + c2l2 * v.Z.D5D6 + 2 * (v.X.D5 * v.X.D6) + 2 * (v.Y.D5 * v.Y.D6) + 2 * (v.Z.D5 * v.Z.D6);
+            retval.D5D7 = c2h2 * v.X.D5D7 + c2k2 * v.Y.D5D7 + c2l2 * v.Z.D5D7 + 2 * (v.X.D5 * v.X.D7) + 2 * (v.Y.D5 * v.Y.D7) + 2 * (v.Z.D5 * v.Z.D7);
+            retval.D5D8 = c2h2 * v.X.D5D8 + c2k2 * v.Y.D5D8 + c2l2 * v.Z.D5D8 + 2 * (v.X.D5 * v.X.D8) + 2 * (v.Y.D5 * v.Y.D8) + 2 * (v.Z.D5 * v.Z.D8);
+            retval.D5D9 = c2h2 * v.X.D5D9 + c2k2 * v.Y.D5D9 + c2l2 * v.Z.D5D9 + 2 * (v.X.D5 * v.X.D9) + 2 * (v.Y.D5 * v.Y.D9) + 2 * (v.Z.D5 * v.Z.D9);
+            retval.D5D10 = c2h2 * v.X.D5D10 + c2k2 * v.Y.D5D10 + c2l2 * v.Z.D5D10 + 2 * (v.X.D5 * v.X.D10) + 2 * (v.Y.D5 * v.Y.D10) + 2 * (v.Z.D5 * v.Z.D10);
+            retval.D5D11 = c2h2 * v.X.D5D11 + c2k2 * v.Y.D5D11 + c2l2 * v.Z.D5D11 + 2 * (v.X.D5 * v.X.D11) + 2 * (v.Y.D5 * v.Y.D11) + 2 * (v.Z.D5 * v.Z.D11);
+            retval.D6D6 = c2h2 * v.X.D6D6 + c2k2 * v.Y.D6D6 + c2l2 * v.Z.D6D6 + 2 * (v.X.D6 * v.X.D6) + 2 * (v.Y.D6 * v.Y.D6) + 2 * (v.Z.D6 * v.Z.D6);
+            retval.D6D7 = c2h2 * v.X.D6D7 + c2k2 * v.Y.D6D7 + c2l2 * v.Z.D6D7 + 2 * (v.X.D6 * v.X.D7) + 2 * (v.Y.D6 * v.Y.D7) + 2 * (v.Z.D6 * v.Z.D7);
+            retval.D6D8 = c2h2 * v.X.D6D8 + c2k2 * v.Y.D6D8 + c2l2 * v.Z.D6D8 + 2 * (v.X.D6 * v.X.D8) + 2 * (v.Y.D6 * v.Y.D8) + 2 * (v.Z.D6 * v.Z.D8);
+            retval.D6D9 = c2h2 * v.X.D6D9 + c2k2 * v.Y.D6D9 + c2l2 * v.Z.D6D9 + 2 * (v.X.D6 * v.X.D9) + 2 * (v.Y.D6 * v.Y.D9) + 2 * (v.Z.D6 * v.Z.D9);
+            retval.D6D10 = c2h2 * v.X.D6D10 + c2k2 * v.Y.D6D10 + c2l2 * v.Z.D6D10 + 2 * (v.X.D6 * v.X.D10) + 2 * (v.Y.D6 * v.Y.D10) + 2 * (v.Z.D6 * v.Z.D10);
+            retval.D6D11 = c2h2 * v.X.D6D11 + c2k2 * v.Y.D6D11 + c2l2 * v.Z.D6D11 + 2 * (v.X.D6 * v.X.D11) + 2 * (v.Y.D6 * v.Y.D11) + 2 * (v.Z.D6 * v.Z.D11);
+            retval.D7D7 = c2h2 * v.X.D7D7 + c2k2 * v.Y.D7D7 + c2l2 * v.Z.D7D7 + 2 * (v.X.D7 * v.X.D7) + 2 * (v.Y.D7 * v.Y.D7) + 2 * (v.Z.D7 * v.Z.D7);
+            retval.D7D8 = c2h2 * v.X.D7D8 + c2k2 * v.Y.D7D8 + c2l2 * v.Z.D7D8 + 2 * (v.X.D7 * v.X.D8) + 2 * (v.Y.D7 * v.Y.D8) + 2 * (v.Z.D7 * v.Z.D8);
+            retval.D7D9 = c2h2 * v.X.D7D9 + c2k2 * v.Y.D7D9 + c2l2 * v.Z.D7D9 + 2 * (v.X.D7 * v.X.D9) + 2 * (v.Y.D7 * v.Y.D9) + 2 * (v.Z.D7 * v.Z.D9);
+            retval.D7D10 = c2h2 * v.X.D7D10 + c2k2 * v.Y.D7D10 + c2l2 * v.Z.D7D10 + 2 * (v.X.D7 * v.X.D10) + 2 * (v.Y.D7 * v.Y.D10) + 2 * (v.Z.D7 * v.Z.D10);
+            retval.D7D11 = c2h2 * v.X.D7D11 + c2k2 * v.Y.D7D11 + c2l2 * v.Z.D7D11 + 2 * (v.X.D7 * v.X.D11) + 2 * (v.Y.D7 * v.Y.D11) + 2 * (v.Z.D7 * v.Z.D11);
+            retval.D8D8 = c2h2 * v.X.D8D8 + c2k2 * v.Y.D8D8 + c2l2 * v.Z.D8D8 + 2 * (v.X.D8 * v.X.D8) + 2 * (v.Y.D8 * v.Y.D8) + 2 * (v.Z.D8 * v.Z.D8);
+            retval.D8D9 = c2h2 * v.X.D8D9 + c2k2 * v.Y.D8D9 + c2l2 * v.Z.D8D9 + 2 * (v.X.D8 * v.X.D9) + 2 * (v.Y.D8 * v.Y.D9) + 2 * (v.Z.D8 * v.Z.D9);
+            retval.D8D10 = c2h2 * v.X.D8D10 + c2k2 * v.Y.D8D10 + c2l2 * v.Z.D8D10 + 2 * (v.X.D8 * v.X.D10) + 2 * (v.Y.D8 * v.Y.D10) + 2 * (v.Z.D8 * v.Z.D10);
+            retval.D8D11 = c2h2 * v.X.D8D11 + c2k2 * v.Y.D8D11 + c2l2 * v.Z.D8D11 + 2 * (v.X.D8 * v.X.D11) + 2 * (v.Y.D8 * v.Y.D11) + 2 * (v.Z.D8 * v.Z.D11);
+            retval.D9D9 = c2h2 * v.X.D9D9 + c2k2 * v.Y.D9D9 + c2l2 * v.Z.D9D9 + 2 * (v.X.D9 * v.X.D9) + 2 * (v.Y.D9 * v.Y.D9) + 2 * (v.Z.D9 * v.Z.D9);
+            retval.D9D10 = c2h2 * v.X.D9D10 + c2k2 * v.Y.D9D10 + c2l2 * v.Z.D9D10 + 2 * (v.X.D9 * v.X.D10) + 2 * (v.Y.D9 * v.Y.D10) + 2 * (v.Z.D9 * v.Z.D10);
+            retval.D9D11 = c2h2 * v.X.D9D11 + c2k2 * v.Y.D9D11 + c2l2 * v.Z.D9D11 + 2 * (v.X.D9 * v.X.D11) + 2 * (v.Y.D9 * v.Y.D11) + 2 * (v.Z.D9 * v.Z.D11);
+            retval.D10D10 = c2h2 * v.X.D10D10 + c2k2 * v.Y.D10D10 + c2l2 * v.Z.D10D10 + 2 * (v.X.D10 * v.X.D10) + 2 * (v.Y.D10 * v.Y.D10) + 2 * (v.Z.D10 * v.Z.D10);
+            retval.D10D11 = c2h2 * v.X.D10D11 + c2k2 * v.Y.D10D11 + c2l2 * v.Z.D10D11 + 2 * (v.X.D10 * v.X.D11) + 2 * (v.Y.D10 * v.Y.D11) + 2 * (v.Z.D10 * v.Z.D11);
+            // The order of assignments is free, since each entry reads only the inputs and the
+            // three factors above. Adding a new variable index means adding one gradient line and
+            // one line per new upper-triangle pair.
+            retval.D11D11 = c2h2 * v.X.D11D11 + c2k2 * v.Y.D11D11 + c2l2 * v.Z.D11D11 + 2 * (v.X.D11 * v.X.D11) + 2 * (v.Y.D11 * v.Y.D11) + 2 * (v.Z.D11 * v.Z.D11);
+            return retval;
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+
+namespace EQlib.Objectives {
+    public class Truss : Objective {
+        public enum Strategies {
+            Default,
+            UpdatedReference,
+            VariationOfReference
+        }
+
+        /// <summary>
+        /// A null reference length takes the current node distance, so the element starts
+        /// unstretched apart from prestress.
+        /// </summary>
+        public Truss(Node a, Node b, double youngsModulus, double area, double prestress, double? refLength) : base(0) {
+            Variables.Add(a.X);
+            Variables.Add(a.Y);
+            Variables.Add(a.Z);
+            Variables.Add(b.X);
+            Variables.Add(b.Y);
+            Variables.Add(b.Z);
+
+            if (refLength is double l) {
+                Set(youngsModulus, area, prestress, l);
+            }
+            else {
+                Set(youngsModulus, area, prestress, a.DistanceTo(b));
+            }
+        }
+
+        public double W { get; private set; }
+
+        public double V { get; private set; }
+
+        public double RefA { get; private set; }
+
+        /// <summary>
+        /// The energy is V*d + W/2*d^2 with d = l^2 - L^2. Example: E=1, A=1, prestress 0, L=2
+        /// gives V=0 and W=0.25/8=0.03125.
+        /// </summary>
+        public void Set(double youngsModulus, double area, double prestress, double refLength) {
+            // A zero reference length gives infinite coefficients.
+            var inv = 1 / refLength;
+            V = 0.5 * prestress * area * inv;
+            W = 0.25 * youngsModulus * area * Math.Pow(inv, 3);
+            RefA = refLength * refLength;
+        }
+
+        /// <summary>
+        /// Only the upper triangle of the 6x6 Hessian is written; the lower triangle is left as the
+        /// caller supplied it.
+        /// </summary>
+        public override void Compute(ref double f, ref RefVector df, ref RefMatrix hm, Request request) {
+            var dx = (double)Variables[3] - (double)Variables[0];
+            var dy = (double)Variables[4] - (double)Variables[1];
+            var dz = (double)Variables[5] - (double)Variables[2];
+            // Squared lengths are compared, so no square root is taken and d is zero exactly at
+            // the reference length.
+            var d = dx * dx + dy * dy + dz * dz - RefA;
+
+            if (request.HasFlag(Request.F)) {
+                f = (V + 0.5 * d * W) * d;
+            }
+
+            if (request.HasFlag(Request.Df) || request.HasFlag(Request.Hm)) {
+                // Derivative of the energy with respect to d; it scales every gradient entry.
+                var l = V + d * W;
+                var dxdx = 2 * dx;
+                var dydy = 2 * dy;
+                var dzdz = 2 * dz;
+
+                // Signs of the partial derivatives of dx, dy and dz with respect to node a (minus)
+                // and node b (plus).
+                var dxm = -1;
+                var dxp = 1;
+                var dym = -1;
+                var dyp = 1;
+                var dzm = -1;
+                var dzp = 1;
+
+                if (request.HasFlag(Request.Df)) {
+                    var lx = l * dxdx;
+                    var ly = l * dydy;
+                    var lz = l * dzdz;
+
+                    df[0] = lx * dxm;
+                    df[1] = ly * dym;
+                    df[2] = lz * dzm;
+
+                    df[3] = lx * dxp;
+                    df[4] = ly * dyp;
+                    df[5] = lz * dzp;
+                }
+
+                // Each entry is d2f/dd2 times the product of the first derivatives of d, plus 2*l
+                // on same-axis pairs from the curvature of d itself.
+                if (request.HasFlag(Request.Hm)) {
+                    var w = W;
+                    const int l2 = 2;
+                    const int l3 = 2;
+                    const int l4 = 2;
+                    var l5 = dxdx * dxdx * w + l2 * l;
+                    var l6 = dxdx * dydy * w;
+                    var l7 = dxdx * dzdz * w;
+                    var l8 = dxdx * dydy * w;
+                    var l9 = dydy * dydy * w + l3 * l;
+                    var l10 = dydy * dzdz * w;
+                    var l11 = dxdx * dzdz * w;
+                    var l12 = dydy * dzdz * w;
+                    var l13 = dzdz * dzdz * w + l4 * l;
+
+                    hm[0, 0] = dxm * dxm * l5;
+                    hm[0, 1] = dxm * dym * l6;
+                    hm[0, 2] = dxm * dzm * l7;
+                    hm[0, 3] = dxm * dxp * l5;
+                    hm[0, 4] = dxm * dyp * l6;
+                    hm[0, 5] = dxm * dzp * l7;
+
+                    hm[1, 1] = dym * dym * l9;
+                    hm[1, 2] = dym * dzm * l10;
+                    hm[1, 3] = dxp * dym * l8;
+                    hm[1, 4] = dym * dyp * l9;
+                    hm[1, 5] = dym * dzp * l10;
+
+                    hm[2, 2] = dzm * dzm * l13;
+                    hm[2, 3] = dxp * dzm * l11;
+                    hm[2, 4] = dyp * dzm * l12;
+                    hm[2, 5] = dzm * dzp * l13;
+
+                    hm[3, 3] = dxp * dxp * l5;
+                    hm[3, 4] = dxp * dyp * l6;
+                    hm[3, 5] = dxp * dzp * l7;
+
+                    hm[4, 4] = dyp * dyp * l9;
+                    hm[4, 5] = dyp * dzp * l10;
+
+                    hm[5, 5] = dzp * dzp * l13;
+                }
+            }
+        }
+    }
+}
