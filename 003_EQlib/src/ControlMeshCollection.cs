@@ -48,10 +48,11 @@ public class ControlMeshCollection : IReadOnlyDictionary<ComponentID, ControlMes
         _rTree.Insert(bb, id);
     }
 
-    public void Add(ComponentID id, IEnumerable<Node> nodes, bool couple)
+    public ControlMesh Add<T>(Entity<T> entity, IEnumerable<Node> nodes, bool couple)
     {
-        var mesh = ControlMesh.Create(id, nodes, couple);
+        var mesh = ControlMesh.Create(entity.ID, nodes, couple);
         Add(mesh);
+        return mesh;
     }
 
     public List<Node> FindNodeByLocation(Vector3 location, double tolerance, bool couple = true)

@@ -40,7 +40,7 @@ namespace EQlib
         public static implicit operator Point3d(Vector3 v) => new Point3d(v.X, v.Y, v.Z);
         public static implicit operator Vector3d(Vector3 v) => new Vector3d(v.X, v.Y, v.Z);
         public static explicit operator Point3f(Vector3 v) => new Point3f((float)v.X, (float)v.Y, (float)v.Z);
-        public static explicit operator Vector3(Point3d p) => new Vector3(p.X, p.Y, p.Z);
+        public static implicit operator Vector3(Point3d p) => new Vector3(p.X, p.Y, p.Z);
         public static explicit operator Vector3(Vector3d v) => new Vector3(v.X, v.Y, v.Z);
         public static explicit operator Vector3(Point3f p) => new Vector3(p.X, p.Y, p.Z);
 

@@ -8,6 +8,14 @@ namespace EQlib.Objectives
     /// </summary>
     public class TrussLine : Objective
     {
+        /// <summary>
+        /// PK_II: the law below, axial force (prestress + E·(l² − L²)/(2L²))·A·l/L.
+        /// </summary>
+        public enum Strategies
+        {
+            PK_II
+        }
+
         public double W { get; private set; }
         public double V { get; private set; }
         public double RefA { get; private set; }
