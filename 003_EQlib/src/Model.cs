@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using EQlib.Solvers;
 
 namespace EQlib
@@ -61,6 +62,17 @@ namespace EQlib
         /// The gradient over the free variables, as of the last compute.
         /// </summary>
         public double[] Df() => Problem.Df();
+
+        /// <summary>
+        /// A new model of this model's current elements, solved geometry included, less those
+        /// whose ID is among the skipped, plus the new ones, with the same settings.
+        /// </summary>
+        public Model With(IEnumerable<DesignElement> newElements, IEnumerable<DesignElement> skipElements)
+        {
+            var skip = new HashSet<Guid>(skipElements.Select(o => o.ID));
+            var elements = DesignElements.Where(o => !skip.Contains(o.ID)).Concat(newElements).ToList();
+            return Create(elements, Settings);
+        }
 
         public void AfterSolve()
         {

@@ -21,7 +21,7 @@ namespace EQlib.DesignElements
             return new LoadNodeElement(Guid.NewGuid(), new HashSet<string>(), location, load);
         }
 
-        public Vector3 Location { get; }
+        public Vector3 Location { get; private set; }
         public Vector3 Load { get; }
         public Node Node { get; private set; }
 
@@ -35,6 +35,14 @@ namespace EQlib.DesignElements
         protected override void OnCreateObjectivesAndConstraints(ModelBuilder builder)
         {
             builder.AddObjective(new LoadNode(Node, Load));
+        }
+
+        /// <summary>
+        /// The element follows its node, so a model made from the solved one finds it again.
+        /// </summary>
+        protected override void OnAfterSolve(Model model)
+        {
+            Location = Node.Location;
         }
     }
 }

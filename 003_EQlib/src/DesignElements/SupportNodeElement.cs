@@ -23,7 +23,7 @@ namespace EQlib.DesignElements
             return new SupportNodeElement(Guid.NewGuid(), new HashSet<string>(), location, fixX, fixY, fixZ);
         }
 
-        public Vector3 Location { get; }
+        public Vector3 Location { get; private set; }
         public bool FixX { get; }
         public bool FixY { get; }
         public bool FixZ { get; }
@@ -37,6 +37,14 @@ namespace EQlib.DesignElements
             if (FixX) Node.X.IsActive = false;
             if (FixY) Node.Y.IsActive = false;
             if (FixZ) Node.Z.IsActive = false;
+        }
+
+        /// <summary>
+        /// The element follows its node, so a model made from the solved one finds it again.
+        /// </summary>
+        protected override void OnAfterSolve(Model model)
+        {
+            Location = Node.Location;
         }
     }
 }
