@@ -1,7 +1,7 @@
 using Rhino.Geometry;
 using System;
 
-namespace EQlib
+namespace EQlib.Geometry
 {
     /// <summary>
     /// Section property holding area and a moments-of-inertia vector; setting either through its
