@@ -1,5 +1,4 @@
 using EQlib;
-using Grasshopper.Kernel.Geometry.Delaunay;
 using Rhino.DocObjects.Custom;
 
 namespace EQlib.Plugin
@@ -17,5 +16,10 @@ namespace EQlib.Plugin
         }
 
         public T Value { get; set; }
+
+        /// <summary>
+        /// The timestep the value was last set for.
+        /// </summary>
+        public int Timestep { get; set; }
     }
 }
