@@ -30,6 +30,18 @@ namespace EQlib
         public Vector3 Cross(Vector3 other) =>
             new Vector3(Y * other.Z - Z * other.Y, Z * other.X - X * other.Z, X * other.Y - Y * other.X);
 
+        /// <summary>
+        /// v·vᵀ.
+        /// </summary>
+        public Weight3 OuterProduct() => new Weight3(X * X, X * Y, X * Z, Y * Y, Y * Z, Z * Z);
+
+        /// <summary>
+        /// v·otherᵀ: Mij = v_i·other_j.
+        /// </summary>
+        public Matrix3 OuterProduct(Vector3 other) =>
+            new Matrix3(X * other.X, X * other.Y, X * other.Z, Y * other.X, Y * other.Y, Y * other.Z,
+                Z * other.X, Z * other.Y, Z * other.Z);
+
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.X, -a.Y, -a.Z);
