@@ -1,4 +1,6 @@
 using System;
+using Grasshopper.Kernel.Types;
+using Rhino.Geometry;
 
 namespace EQlib
 {
@@ -8,6 +10,14 @@ namespace EQlib
         {
             if (!condition)
                 throw new Exception("Assertion failed");
+        }
+
+        /// <summary>
+        /// One id for the same geometry, so elements built from it share its entity.
+        /// </summary>
+        public static ComponentID ID<T>(GH_GeometricGoo<T> goo) where T : GeometryBase
+        {
+            return ComponentID.Create(ComponentTypes.None, goo.Value, 0);
         }
     }
 }

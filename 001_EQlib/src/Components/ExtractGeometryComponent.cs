@@ -45,7 +45,7 @@ namespace EQlib.Components
 
             // The geometry is flattened in element order and is produced lazily as SetDataList
             // enumerates it.
-            var geometry = model.Elements.SelectMany(d => d.ExtractGeometry(args));
+            var geometry = model.DesignElements.SelectMany(d => d.ExtractGeometry(args));
 
             DA.SetDataList(0, geometry);
         }

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
-using Types = Grasshopper.Kernel.Types;
 
 namespace EQlib.Plugin.Components
 {
+using Types = Grasshopper.Kernel.Types;
+
 /// <summary>
 /// Builds membrane elements from a mesh or a Brep. The selected Strategy is passed to every element
 /// and shown as the component message.

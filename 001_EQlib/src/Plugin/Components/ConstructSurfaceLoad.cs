@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
-using Types = Grasshopper.Kernel.Types;
 
 namespace EQlib.Plugin.Components
 {
+using Types = Grasshopper.Kernel.Types;
+
 /// <summary>
 /// Builds a surface load on a mesh. The selected Strategy is forwarded to the element and shown as
 /// the component message.

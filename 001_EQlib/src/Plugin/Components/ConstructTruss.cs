@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
-using Types = Grasshopper.Kernel.Types;
 
 namespace EQlib.Plugin.Components
 {
+using Types = Grasshopper.Kernel.Types;
+
 /// <summary>
 /// Builds truss bars from a line, a polyline-like curve or every edge of a mesh. All bars use the
 /// PK_II strategy.

@@ -42,7 +42,7 @@ public class ExtractGeometry : GH_Component
       var elementsSpecified = DA.GetDataList(1, elements);
 
       // The tolerance is read from the document on each solve.
-      var args = new ExtractGeometryArgs(model.ID)
+      var args = new ExtractGeometryArgs(model.Timestamp)
       {
         ModelSettings = new ModelSettings()
         {
@@ -53,7 +53,7 @@ public class ExtractGeometry : GH_Component
       var geometries = new List<GeometryBase>();
       if (!elementsSpecified)
       {
-        foreach (var element in model.Elements.Values)
+        foreach (var element in model.DesignElements.Values)
         {
           geometries.AddRange(element.ExtractGeometry(args));
         }
@@ -65,7 +65,7 @@ public class ExtractGeometry : GH_Component
         var ids = elements.Select(d => d.ID);
         foreach (var id in ids)
         {
-          if (model.Elements.TryGetValue(id, out var element))
+          if (model.DesignElements.TryGetValue(id, out var element))
           {
             geometries.AddRange(element.ExtractGeometry(args));
           }

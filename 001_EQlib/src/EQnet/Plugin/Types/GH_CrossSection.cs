@@ -1,7 +1,7 @@
 using Grasshopper.Kernel.Types;
 using EQlib.Geometry;
 
-namespace EQnet.Plugin.Types
+namespace EQlib.Plugin.Types
 {
     /// <summary>
     /// Grasshopper wrapper for CrossSection. It is valid only when Value is non-null.
