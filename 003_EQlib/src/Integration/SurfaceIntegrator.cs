@@ -100,6 +100,16 @@ public class SurfaceIntegrator
         }
     }
 
+    /// <summary>
+    /// The area element |dS/du x dS/dv| at a point, which turns a weight on the parameter plane
+    /// into one on the surface.
+    /// </summary>
+    private static double AreaElement(NurbsSurface surface, Vector2 uv)
+    {
+        surface.Evaluate(uv.X, uv.Y, 1, out _, out var derivatives);
+        return Vector3d.CrossProduct(derivatives[0], derivatives[1]).Length;
+    }
+
     public record IntegrationPoint(
         int GlobalIndex, int LocalIndex, int LocalCount,
         int SpanU, int SpanV,
@@ -188,6 +198,13 @@ public class SurfaceIntegrator
             return Compute(surface, contours, tolerance);
         }
     }
+
+    /// <summary>
+    /// The integration points of the face grouped by knot span, as (span in U, span in V, points).
+    /// </summary>
+    public static IEnumerable<(int Row, int Col, List<IntegrationPoint> Integrations)> ComputeGrouped(
+        BrepFace face, double tolerance) =>
+        Compute(face, tolerance).GroupBy(o => (o.SpanU, o.SpanV)).Select(o => (o.Key.SpanU, o.Key.SpanV, o.ToList()));
 
     /// <summary>
     /// Compute integration points using regions (compatible with NurbsRegion ordering, orientation, unfilled holes).
@@ -368,7 +385,7 @@ public class SurfaceIntegrator
 
                                 yield return new IntegrationPoint(
                                     globalIndex, localIndex, localCount, SpanIndexU, SpanIndexV,
-                                    uv.X, uv.Y, weight);
+                                    uv.X, uv.Y, weight * AreaElement(surface, uv));
                             }
                             else
                             {
@@ -385,7 +402,7 @@ public class SurfaceIntegrator
 
                                 yield return new IntegrationPoint(
                                     globalIndex, localIndex, localCount, SpanIndexU, SpanIndexV,
-                                    uv.X, uv.Y, weight);
+                                    uv.X, uv.Y, weight * AreaElement(surface, uv));
                             }
 
                             globalIndex++;
