@@ -26,7 +26,7 @@ public class MatrixX
         set => _values[row * Cols + col] = value;
     }
 
-    public MatrixX Duplicate()
+    internal MatrixX Duplicate()
     {
         var result = new MatrixX(Rows, Cols);
         Array.Copy(_values, result._values, _values.Length);
