@@ -13,12 +13,12 @@ namespace EQlib.Objectives {
         /// unstretched apart from prestress.
         /// </summary>
         public Truss(Node a, Node b, double youngsModulus, double area, double prestress, double? refLength) : base(0) {
-            Variables.Add(a.X);
-            Variables.Add(a.Y);
-            Variables.Add(a.Z);
-            Variables.Add(b.X);
-            Variables.Add(b.Y);
-            Variables.Add(b.Z);
+            Parameters.Add(a.X);
+            Parameters.Add(a.Y);
+            Parameters.Add(a.Z);
+            Parameters.Add(b.X);
+            Parameters.Add(b.Y);
+            Parameters.Add(b.Z);
 
             if (refLength is double l) {
                 Set(youngsModulus, area, prestress, l);
@@ -51,9 +51,9 @@ namespace EQlib.Objectives {
         /// caller supplied it.
         /// </summary>
         public override void Compute(ref double f, ref RefVector df, ref RefMatrix hm, Request request) {
-            var dx = (double)Variables[3] - (double)Variables[0];
-            var dy = (double)Variables[4] - (double)Variables[1];
-            var dz = (double)Variables[5] - (double)Variables[2];
+            var dx = (double)Parameters[3] - (double)Parameters[0];
+            var dy = (double)Parameters[4] - (double)Parameters[1];
+            var dz = (double)Parameters[5] - (double)Parameters[2];
             // Squared lengths are compared, so no square root is taken and d is zero exactly at
             // the reference length.
             var d = dx * dx + dy * dy + dz * dz - RefA;

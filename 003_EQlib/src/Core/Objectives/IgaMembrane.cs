@@ -32,9 +32,9 @@ namespace EQlib.Core.Objectives {
         public IgaMembrane(List<Node> nodes, double youngsModulus, double poissonsRatio, double thickness)
             : base(nodes.Count * 3) {
             foreach (var node in nodes) {
-                Variables.Add(node.X);
-                Variables.Add(node.Y);
-                Variables.Add(node.Z);
+                Parameters.Add(node.X);
+                Parameters.Add(node.Y);
+                Parameters.Add(node.Z);
             }
 
             {

@@ -30,9 +30,9 @@ namespace EQlib.Core.Objectives {
             : base(0) {
 
             foreach (var node in nodes) {
-                Variables.Add(node.X);
-                Variables.Add(node.Y);
-                Variables.Add(node.Z);
+                Parameters.Add(node.X);
+                Parameters.Add(node.Y);
+                Parameters.Add(node.Z);
             }
 
             _nodes = nodes;
