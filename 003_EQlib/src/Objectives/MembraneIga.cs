@@ -73,6 +73,8 @@ namespace EQlib.Objectives
             return _data.Count - 1;
         }
 
+        public void Clear() => _data.Clear();
+
         public override void Compute(ref double f, ref RefVector df, ref RefMatrix hm, Request request)
         {
             // Entries are accumulated with +=, so the buffers must be cleared before the loop.
