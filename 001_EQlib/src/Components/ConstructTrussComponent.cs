@@ -113,8 +113,8 @@ namespace EQlib.Components
             // line's length.
             var l = refLength == 0 ? geometry.GetLength() : refLength;
 
-            var element = LineTrussElement.Create(geometry, material.YoungsModulus, crossSection.Area,
-                prestress, l, Truss.Strategies.NoLocking);
+            var element = TrussLineElement.Create(new Entity<LineCurve>(ComponentID.CreateNew(), geometry), material.YoungsModulus, crossSection.Area,
+                prestress, l, TrussLine.Strategies.PK_II);
 
             yield return element;
         }
@@ -149,7 +149,7 @@ namespace EQlib.Components
                     var surface = (NurbsSurface)trim.Face.UnderlyingSurface();
 
                     var element = NurbsEmbeddedTrussElement.Create(curve, surface, crossSection.Area, material.YoungsModulus,
-                        prestress, Truss.Strategies.NoLocking, tolerance);
+                        prestress, Truss.Strategies.Default, tolerance);
 
                     yield return element;
                 }
