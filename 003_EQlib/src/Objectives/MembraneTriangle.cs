@@ -48,7 +48,7 @@ namespace EQlib.Objectives
             Update();
         }
 
-        private void Update()
+        internal void Update()
         {
             var refA1 = _nodeB.Location - _nodeA.Location;
             var refA2 = _nodeC.Location - _nodeA.Location;

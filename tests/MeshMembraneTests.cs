@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using EQlib.DesignElements;
+using EQlib.Solvers;
+using Rhino.Geometry;
+using Xunit;
+
+namespace EQlib.Tests
+{
+    public class MeshMembraneTests
+    {
+        // A flat 1×1 mesh of 4×4 quads, vertex j·5 + i at (i/4, j/4); vertex 24, a corner, raised by lift.
+        static Mesh Grid(double lift)
+        {
+            var mesh = new Mesh();
+            for (var j = 0; j <= 4; j++)
+                for (var i = 0; i <= 4; i++)
+                    mesh.Vertices.Add(i / 4.0, j / 4.0, i + j == 8 ? lift : 0);
+            for (var j = 0; j < 4; j++)
+                for (var i = 0; i < 4; i++)
+                    mesh.Faces.AddFace(j * 5 + i, j * 5 + i + 1, j * 5 + i + 6, j * 5 + i + 5);
+            return mesh;
+        }
+
+        static Entity<Mesh> Entity(Mesh mesh) => new Entity<Mesh>(ComponentID.CreateNew(), mesh);
+
+        static bool OnBoundary(Vector3 p) => p.X % 1 == 0 || p.Y % 1 == 0;
+
+        // The elements, with a support fixing x, y and z at each boundary vertex of the mesh.
+        static Model Supported(Mesh mesh, params DesignElement[] elements) => Model.Create(elements.Concat(
+            mesh.Vertices.Select(o => (Vector3)o).Where(OnBoundary).Select(o => (DesignElement)SupportNodeElement.Create(o, true, true, true)))
+            .ToList(), new ModelSettings { AbsoluteTolerance = 0.001 });
+
+        static Model Membrane(Strategies strategy, out Mesh mesh)
+        {
+            mesh = Grid(0.5);
+            return Supported(mesh, MembraneMeshElement.Create(Entity(mesh), 0, 0, 1, new Vector3(1, 1, 0), strategy));
+        }
+
+        [Fact]
+        public void StandardFormFindingConvergesAndTheMeshFollows()
+        {
+            var model = Membrane(Strategies.Standard, out var mesh);
+            var solver = NewtonSolver.Create(model.Problem);
+            solver.MaximumIterations = 50;
+            solver.Run();
+            model.AfterSolve();
+
+            Assert.True(solver.ResidualNorm < solver.ResidualTolerance);
+            var solved = (Mesh)model.DesignElements.Single(o => o is MembraneMeshElement).ExtractGeometry(new ExtractGeometryArgs()).Single();
+            Assert.All(model.Nodes, o => Assert.Contains(solved.Vertices, v => ((Vector3)v - o.Location).Length < 1e-6));
+            Assert.True(((Vector3)solved.Vertices[6] - (Vector3)mesh.Vertices[6]).Length > 1e-3);
+        }
+
+        [Fact]
+        public void UrsResidualFallsOverRepeatedSolvesAndTheInnerNodesRise()
+        {
+            var model = Membrane(Strategies.URS, out _);
+            var solver = NewtonSolver.Create(model.Problem);
+            var norms = new List<double>();
+            for (var k = 0; k < 5; k++)
+            {
+                solver.Run();
+                norms.Add(solver.ResidualNorm);
+            }
+            Assert.All(norms.Zip(norms.Skip(1), (a, b) => b < a), Assert.True);
+            Assert.All(model.Nodes.Where(o => !OnBoundary(o.Location)), o => Assert.True(o.Location.Z > 0));
+        }
+
+        // One triangle, its third node then moved from (0, 1, 0) to (0, 2, 0): the load follows the
+        // area (0.5, then 1) and the membrane's strain the reference, as the strategy moves them.
+        [Theory]
+        [InlineData(Strategies.Standard, 0.5, 0.5, true)]
+        [InlineData(Strategies.URS, 1, 1, false)]
+        [InlineData(Strategies.VaReS, 0.5, 1, false)]
+        public void TheStrategyMovesReferenceAndLoadAreas(Strategies strategy, double area, double solvedArea, bool strainedAfterSolve)
+        {
+            var mesh = new Mesh();
+            mesh.Vertices.Add(0, 0, 0);
+            mesh.Vertices.Add(1, 0, 0);
+            mesh.Vertices.Add(0, 1, 0);
+            mesh.Faces.AddFace(0, 1, 2);
+            var entity = Entity(mesh);
+            var model = Model.Create(new List<DesignElement> { MembraneMeshElement.Create(entity, 1000, 0, 1, Vector3.Zero, strategy),
+                LoadMeshElement.Create(entity, new Vector3(0, 0, -1), strategy) }, new ModelSettings { AbsoluteTolerance = 0.001 });
+            var c = model.Nodes[2];
+            c.Location = new Vector3(0, 2, 0);
+            model.Compute();
+            Assert.Equal(area, model.Nodes.Sum(o => o.Residual.Z), 9);
+            Assert.Equal(strategy != Strategies.URS, c.Residual.Y > 1);
+            model.AfterSolve();
+            model.Compute();
+            Assert.Equal(solvedArea, model.Nodes.Sum(o => o.Residual.Z), 9);
+            Assert.Equal(strainedAfterSolve, c.Residual.Y > 1);
+        }
+
+        [Fact]
+        public void LoadedMeshSagsAndTheSupportsCarryTheLoad()
+        {
+            var mesh = Grid(0);
+            var entity = Entity(mesh);
+            var model = Supported(mesh, MembraneMeshElement.Create(entity, 100, 0.3, 1, new Vector3(1, 1, 0), Strategies.Standard),
+                LoadMeshElement.Create(entity, new Vector3(0, 0, -1), Strategies.Standard));
+            var solver = NewtonSolver.Create(model.Problem);
+            solver.MaximumIterations = 50;
+            solver.Run();
+
+            Assert.True(solver.ResidualNorm < solver.ResidualTolerance);
+            Assert.True(model.Nodes.Single(o => o.Location.X == 0.5 && o.Location.Y == 0.5).Location.Z < -0.01);
+            Assert.Equal(1, model.Nodes.Where(o => OnBoundary(o.Location)).Sum(o => o.Residual.Z), 6);
+        }
+    }
+}
