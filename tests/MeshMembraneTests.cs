@@ -1,8 +1,9 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using EQlib.DesignElements;
+using EQlib.Plugin.Components;
 using EQlib.Solvers;
+using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Xunit;
 
@@ -38,6 +39,9 @@ namespace EQlib.Tests
             return Supported(mesh, MembraneMeshElement.Create(Entity(mesh), 0, 0, 1, new Vector3(1, 1, 0), strategy));
         }
 
+        // Standard keeps the built reference, so each coordinate's equilibrium is linear; the corner's
+        // one inner neighbour lies across a diagonal opposite right angles, so the inner nodes only
+        // slide in the plane. They rise under URS.
         [Fact]
         public void StandardFormFindingConvergesAndTheMeshFollows()
         {
@@ -99,9 +103,10 @@ namespace EQlib.Tests
         public void LoadedMeshSagsAndTheSupportsCarryTheLoad()
         {
             var mesh = Grid(0);
-            var entity = Entity(mesh);
-            var model = Supported(mesh, MembraneMeshElement.Create(entity, 100, 0.3, 1, new Vector3(1, 1, 0), Strategies.Standard),
-                LoadMeshElement.Create(entity, new Vector3(0, 0, -1), Strategies.Standard));
+            var load = new ConstructSurfaceLoad().Set(0, mesh).Set(1, new Vector3d(0, 0, -1));
+            Definition.Run(load);
+            var model = Supported(mesh, MembraneMeshElement.Create(Entity(mesh), 100, 0.3, 1, new Vector3(1, 1, 0), Strategies.Standard),
+                (DesignElement)load.Out().Single());
             var solver = NewtonSolver.Create(model.Problem);
             solver.MaximumIterations = 50;
             solver.Run();
@@ -109,6 +114,15 @@ namespace EQlib.Tests
             Assert.True(solver.ResidualNorm < solver.ResidualTolerance);
             Assert.True(model.Nodes.Single(o => o.Location.X == 0.5 && o.Location.Y == 0.5).Location.Z < -0.01);
             Assert.Equal(1, model.Nodes.Where(o => OnBoundary(o.Location)).Sum(o => o.Residual.Z), 6);
+        }
+
+        [Fact]
+        public void ACurveIntoSurfaceLoadGivesAnError()
+        {
+            var load = new ConstructSurfaceLoad().Set(0, new LineCurve(Point3d.Origin, new Point3d(1, 0, 0))).Set(1, new Vector3d(0, 0, -1));
+            Definition.Run(load);
+            Assert.NotEmpty(load.RuntimeMessages(GH_RuntimeMessageLevel.Error));
+            Assert.Empty(load.Out());
         }
     }
 }

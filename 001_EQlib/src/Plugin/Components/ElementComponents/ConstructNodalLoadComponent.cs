@@ -45,7 +45,7 @@ namespace EQlib.Plugin.Components.ElementComponents
 
             // The Rhino point and vector are converted to the library's Vector3 before the element
             // is created.
-            var element = NodalLoadElement.Create((Vector3)location, (Vector3)load);
+            var element = LoadNodeElement.Create((Vector3)location, (Vector3)load);
             
             DA.SetData(0, element);
         }

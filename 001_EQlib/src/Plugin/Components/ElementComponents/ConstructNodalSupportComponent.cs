@@ -52,7 +52,7 @@ namespace EQlib.Plugin.Components.ElementComponents
 
             // The point is converted to the library's Vector3, and the flags are passed in X, Y, Z
             // order.
-            var element = NodalSupportElement.Create((Vector3)location, fixX, fixY, fixZ);
+            var element = SupportNodeElement.Create((Vector3)location, fixX, fixY, fixZ);
             
             DA.SetData(0, element);
         }
