@@ -175,14 +175,19 @@ namespace Grasshopper.Kernel
             return box;
         }
 
+        /// <summary>Draws nothing while hidden: the canvas does not preview hidden objects.</summary>
         protected void Preview_DrawWires(IGH_PreviewArgs args)
         {
+            if (this is IGH_PreviewObject { Hidden: true })
+                return;
             foreach (var goo in m_data.OfType<IGH_PreviewData>())
                 goo.DrawViewportWires(new GH_PreviewWireArgs(args.Display, args.WireColour, args.DefaultCurveThickness));
         }
 
         protected void Preview_DrawMeshes(IGH_PreviewArgs args)
         {
+            if (this is IGH_PreviewObject { Hidden: true })
+                return;
             foreach (var goo in m_data.OfType<IGH_PreviewData>())
                 goo.DrawViewportMeshes(new GH_PreviewMeshArgs(args.Display, args.ShadeMaterial));
         }
