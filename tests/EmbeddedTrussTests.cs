@@ -45,22 +45,20 @@ namespace EQlib.Tests
         {
             var brep = Brep.CreateFromSurface(NurbsMembraneTests.Square(0));
             var trusses = new ConstructTrussComponent().Set(0, brep).Set(3, 2.0);
+            var membrane = new ConstructMembraneComponent().Set(0, brep).Set(3, new Vector3d(1, 1, 0));
             var supports = new ConstructSupportNode().Set(0, new Point3d(0, 0, 0), new Point3d(1, 0, 0), new Point3d(0, 1, 0), new Point3d(1, 1, 0));
-            Definition.Run(trusses, supports);
-            var membrane = MembraneNurbsElement.Create(new Entity<BrepFace>(ComponentID.CreateNew(), brep.Faces[0]), 1, 0, 0,
-                new Vector3(1, 1, 0), Strategies.Standard);
-            var model = new ConstructModel().Set(0, trusses.Out().Concat(supports.Out()).Append(membrane).ToArray());
+            var model = new ConstructModel().Wire(0, trusses).Wire(0, membrane).Wire(0, supports);
             var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, 20);
             var extract = new ExtractGeometry().Wire(0, solver);
-            Definition.Run(model, solver, extract);
+            Definition.Run(trusses, membrane, supports, model, solver, extract);
 
             Assert.Equal(4, trusses.Out().Count);
             Assert.All(trusses.Out(), o => Assert.Equal(1, ((NurbsEmbeddedTrussElement)o).IntegrationPoints.Sum(p => p.Weight), 9));
             Assert.Equal(16, ((Model)solver.Out()[0]).Nodes.Count);
             Assert.True((double)solver.Out(1)[0] < 1e-5);
             var center = new Point3d(0.5, 0.5, 0);
-            Assert.All(extract.Out().OfType<PolylineCurve>(), o => Assert.InRange(o.PointAt(o.Domain.Mid).DistanceTo(center), 0.3, 0.49));
-            Assert.True(extract.Out().OfType<Brep>().Single().IsValid);
+            var edges = extract.Out().OfType<PolylineCurve>().Concat<Curve>(extract.Out().OfType<Brep>().Single().Edges);
+            Assert.All(edges, o => Assert.InRange(o.PointAt(o.Domain.Mid).DistanceTo(center), 0.3, 0.49));
         }
     }
 }

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using EQlib.Components;
 using EQlib.DesignElements;
 using EQlib.Nurbs;
 using EQlib.Objectives;
 using EQlib.Plugin.Components;
 using EQnet.Plugin.Components.SolverComponents;
+using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Xunit;
 
@@ -38,29 +40,28 @@ namespace EQlib.Tests
         }
 
         /// <summary>
-        /// The square with its corner raised as a membrane, its boundary control points supported,
-        /// solved, and the membrane's geometry extracted.
+        /// The square with its corner raised into "eq Membrane" with the strategy, prestress (1, 1, 0),
+        /// its boundary control points supported: the solved model, its residual norm and the
+        /// membrane's extracted Brep.
         /// </summary>
-        private static (MembraneNurbsElement Membrane, Model Model, double Residual, Brep Brep) Solve(double youngsModulus, Strategies strategy)
+        private static (Model Model, double Residual, Brep Brep) Solve(double youngsModulus, Strategies strategy)
         {
-            var brep = Brep.CreateFromSurface(Square(1));
-            var membrane = MembraneNurbsElement.Create(new Entity<BrepFace>(ComponentID.CreateNew(), brep.Faces[0]), 1,
-                youngsModulus, 0, new Vector3(1, 1, 0), strategy);
+            var membrane = new ConstructMembrane { Strategy = strategy }.Set(0, Brep.CreateFromSurface(Square(1)))
+                .Set(2, IsotropicMaterial.Create(youngsModulus, 0)).Set(3, new Vector3d(1, 1, 0));
             var boundary = Enumerable.Range(0, 16).Where(i => i / 4 % 3 == 0 || i % 4 % 3 == 0)
                 .Select(i => (object)Square(1).Points.GetControlPoint(i / 4, i % 4).Location).ToArray();
             var supports = new ConstructSupportNode().Set(0, boundary);
-            Definition.Run(supports);
-            var model = new ConstructModel().Set(0, supports.Out().Append(membrane).ToArray());
+            var model = new ConstructModel().Wire(0, membrane).Wire(0, supports);
             var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, 20);
-            var extract = new ExtractGeometry().Wire(0, solver).Set(1, membrane);
-            Definition.Run(model, solver, extract);
-            return (membrane, (Model)solver.Out()[0], (double)solver.Out(1)[0], (Brep)extract.Out().Single());
+            var extract = new ExtractGeometry().Wire(0, solver).Wire(1, membrane);
+            Definition.Run(membrane, supports, model, solver, extract);
+            return ((Model)solver.Out()[0], (double)solver.Out(1)[0], (Brep)extract.Out().Single());
         }
 
         [Fact]
         public void ARaisedCornerConvergesAndTheBrepLiesOnTheSolvedSurface()
         {
-            var (_, model, residual, brep) = Solve(0, Strategies.Standard);
+            var (model, residual, brep) = Solve(0, Strategies.Standard);
 
             Assert.True(residual < 1e-5);
             Assert.True(model.Nodes[10].Location.Z > 0.05);
@@ -72,15 +73,33 @@ namespace EQlib.Tests
         [Fact]
         public void VaReSTakesTheSolvedGeometryAsTheNewReference()
         {
-            var (membrane, model, _, brep) = Solve(1000, Strategies.VaReS);
-            var built = Model.Create(new List<DesignElement> { MembraneNurbsElement.Create(new Entity<BrepFace>(ComponentID.CreateNew(),
-                brep.Faces[0]), 1, 1000, 0, new Vector3(1, 1, 0), Strategies.Standard) }, model.Settings);
+            var (model, _, brep) = Solve(1000, Strategies.VaReS);
+            var membrane = new ConstructMembrane().Set(0, brep).Set(2, IsotropicMaterial.Create(1000, 0)).Set(3, new Vector3d(1, 1, 0));
+            var built = new ConstructModel().Wire(0, membrane);
+            Definition.Run(membrane, built);
             model.Compute();
-            built.Compute();
+            ((Model)built.Out()[0]).Compute();
 
             Assert.Equal(0, model.Problem.F, 12);
             Assert.True(model.Problem.G.Max(Math.Abs) > 1e-3);
-            Assert.All(model.Problem.G.Zip(built.Problem.G, (a, b) => a - b), o => Assert.Equal(0, o, 9));
+            Assert.All(model.Problem.G.Zip(((Model)built.Out()[0]).Problem.G, (a, b) => a - b), o => Assert.Equal(0, o, 9));
+        }
+
+        [Fact]
+        public void TheOlderMembraneBuildsTheSameMembraneAndRejectsAMesh()
+        {
+            var brep = Brep.CreateFromSurface(Square(1));
+            var older = new ConstructMembraneComponent();
+            var newer = new ConstructMembrane();
+            foreach (var component in new GH_Component[] { older, newer })
+                component.Set(0, brep).Set(1, 0.5).Set(2, IsotropicMaterial.Create(1000, 0.3)).Set(3, new Vector3d(1, 2, 0.5));
+            var mesh = new ConstructMembraneComponent().Set(0, Mesh.CreateFromSurfaceControlNet(Square(1)));
+            Definition.Run(older, newer, mesh);
+
+            object Membrane(GH_Component c) => c.Out().Cast<MembraneNurbsElement>().Select(e =>
+                (e.NurbsSurfaceEntity.ID, e.Thickness, e.YoungsModulus, e.PoissonsRatio, e.Prestress, e.Strategy)).Single();
+            Assert.Equal(Membrane(newer), Membrane(older));
+            Assert.NotEmpty(mesh.RuntimeMessages(GH_RuntimeMessageLevel.Error));
         }
 
         /// <summary>

@@ -81,14 +81,14 @@ namespace EQlib.Components
         /// <summary>
         /// This is a lazy iterator: elements are created while SetDataList enumerates them, one per
         /// face in face order. Each element takes Young's modulus and Poisson's ratio from the
-        /// material and uses no locking. A Brep with no faces yields no elements.
+        /// material and uses the standard strategy. A Brep with no faces yields no elements.
         /// </summary>
         private IEnumerable<DesignElement> CreateElements(Brep geometry, double thickness, IsotropicMaterial material, Vector3 prestress, double tolerance)
         {
             foreach (var face in geometry.Faces)
             {
-                var element = NurbsMembraneElement.Create(face, thickness, material.YoungsModulus, material.PoissonsRatio,
-                    prestress, Truss.Strategies.NoLocking, tolerance);
+                var element = MembraneNurbsElement.Create(new Entity<BrepFace>(ComponentID.Create(ComponentTypes.None, geometry, 0).WithMinor(ComponentTypes.Member, (uint)face.FaceIndex), face), thickness, material.YoungsModulus, material.PoissonsRatio,
+                    prestress, Strategies.Standard);
 
                 yield return element;
             }
