@@ -117,12 +117,14 @@ namespace EQlib.Tests
         }
 
         [Fact]
-        public void ACurveIntoSurfaceLoadGivesAnError()
+        public void ACurveIntoSurfaceLoadOrMembraneGivesAnError()
         {
-            var load = new ConstructSurfaceLoad().Set(0, new LineCurve(Point3d.Origin, new Point3d(1, 0, 0))).Set(1, new Vector3d(0, 0, -1));
-            Definition.Run(load);
-            Assert.NotEmpty(load.RuntimeMessages(GH_RuntimeMessageLevel.Error));
-            Assert.Empty(load.Out());
+            var curve = new LineCurve(Point3d.Origin, new Point3d(1, 0, 0));
+            var load = new ConstructSurfaceLoad().Set(0, curve).Set(1, new Vector3d(0, 0, -1));
+            var membrane = new ConstructMembrane().Set(0, curve);
+            Definition.Run(load, membrane);
+            Assert.All(new GH_Component[] { load, membrane }, o => Assert.NotEmpty(o.RuntimeMessages(GH_RuntimeMessageLevel.Error)));
+            Assert.All(new GH_Component[] { load, membrane }, o => Assert.Empty(o.Out()));
         }
     }
 }

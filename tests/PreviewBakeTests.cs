@@ -45,6 +45,25 @@ namespace EQlib.Tests
         }
 
         [Fact]
+        public void AModelParameterDrawsMeshAndBrepMembranes()
+        {
+            var plane = new PlaneSurface(Plane.WorldXY, new Interval(0, 1), new Interval(0, 1));
+            var mesh = new Mesh();
+            mesh.Vertices.AddVertices(new[] { A, B, new Point3d(1, 1, 0), new Point3d(0, 1, 0) });
+            mesh.Faces.AddFace(0, 1, 2, 3);
+            var membranes = new ConstructMembrane().Set(0, mesh, Brep.CreateFromSurface(plane.ToNurbsSurface())).Set(3, new Vector3d(1, 1, 0));
+            var model = new ConstructModel().Wire(0, membranes);
+            Definition.Run(membranes, model);
+
+            var parameter = (IGH_PreviewObject)model.Params.Output[0];
+            var args = new GH_PreviewArgs();
+            parameter.DrawViewportWires(args);
+            parameter.DrawViewportMeshes(args);
+            Assert.Equal(new[] { "DrawMeshWires", "DrawBrepWires", "DrawMeshShaded", "DrawBrepShaded" }, args.Display.Drawn.Select(o => o.Call));
+            Assert.True(parameter.ClippingBox.Contains(new Point3d(1, 1, 0)));
+        }
+
+        [Fact]
         public void AHiddenParameterDrawsNothing()
         {
             var parameter = (IGH_PreviewObject)Solved().Solver.Params.Output[0];
