@@ -60,13 +60,15 @@ namespace EQlib.Tests
             var model = new ConstructModel().Wire(0, truss);
             var all = new ExtractGeometry().Wire(0, model);
             var some = new ExtractGeometry().Wire(0, model).Wire(1, truss).Wire(1, other);
+            var newer = new Plugin.Components.ExtractGeometry().Wire(0, model).Wire(1, other).Wire(1, truss);
             var older = new Components.ExtractGeometryComponent().Wire(0, model);
             var olderModel = new Components.ModelComponents.ConstructModelComponent().Wire(0, truss);
-            Definition.Run(truss, other, model, all, some, older, olderModel);
+            Definition.Run(truss, other, model, all, some, newer, older, olderModel);
 
             Assert.Equal(2, all.Out(0).Count);
             Assert.Equal(truss.Out().Select(o => ((DesignElement)o).ID), all.Out(1).Select(o => ((DesignElement)o).ID));
             Assert.Equal(2, some.Out(1).Count);
+            Assert.Equal(2, newer.Out().Count);
             Assert.Equal(2, older.Out().Count);
             Assert.Equal(3, ((Model)olderModel.Out()[0]).Nodes.Count);
         }
