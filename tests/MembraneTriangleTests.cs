@@ -19,24 +19,13 @@ namespace EQlib.Tests
             return tri;
         }
 
-        static double Compute(MembraneTriangle tri, double[] df, double[] hm)
-        {
-            var g = new RefVector(df);
-            var h = new RefMatrix(hm, 9, 9);
-            double f = 0;
-            tri.Compute(ref f, ref g, ref h, Request.All);
-            return f;
-        }
-
-        static double Energy(MembraneTriangle tri) => Compute(tri, new double[9], new double[81]);
-
         [Fact]
         public void StretchedEnergyIsHalfEAreaStrainSquared()
         {
             var tri = Triangle(0, Vector3.Zero, p => new Vector3(1.01 * p.X, p.Y, p.Z),
                 new Vector3(0, 0, 0), new Vector3(2, 0.5, 0), new Vector3(0.5, 1.5, 0));
             var eps = (1.01 * 1.01 - 1) / 2;
-            Assert.Equal(1, Energy(tri) / (0.5 * 1000 * 1.375 * eps * eps), 1e-9);
+            Assert.Equal(1, Derivatives.Energy(tri) / (0.5 * 1000 * 1.375 * eps * eps), 1e-9);
         }
 
         [Fact]
@@ -50,7 +39,7 @@ namespace EQlib.Tests
             var g = 1.01 * 0.02 + 0.005 * 0.99;
             var d = 1000 / (1 - 0.09);
             var expected = 1.5 * (d / 2 * (e0 * e0 + e1 * e1 + 0.6 * e0 * e1 + 0.35 * g * g) + 2 * e0 + e1 + 0.5 * g);
-            Assert.Equal(1, Energy(tri) / expected, 1e-9);
+            Assert.Equal(1, Derivatives.Energy(tri) / expected, 1e-9);
         }
 
         [Fact]
@@ -59,29 +48,7 @@ namespace EQlib.Tests
             var tri = Triangle(0.3, new Vector3(2, 1, 0.5),
                 p => new Vector3(1.02 * p.X + 0.01 * p.Y, 0.03 * p.X + 0.98 * p.Y + 0.01 * p.Z, p.Z + 0.05 * p.X),
                 new Vector3(0.1, -0.2, 0.3), new Vector3(2, 0.4, -0.5), new Vector3(0.3, 1.6, 0.8));
-            var df = new double[9];
-            var hm = new double[81];
-            Compute(tri, df, hm);
-            var x = tri.Parameters;
-            const double h = 1e-4;
-            double Shifted(int i, double di, int j, double dj)
-            {
-                x[i].Value += di;
-                x[j].Value += dj;
-                var f = Energy(tri);
-                x[i].Value -= di;
-                x[j].Value -= dj;
-                return f;
-            }
-            for (var i = 0; i < 9; i++)
-            {
-                Assert.Equal(df[i], (Shifted(i, h, i, 0) - Shifted(i, -h, i, 0)) / (2 * h), 1e-4);
-                for (var j = i; j < 9; j++)
-                {
-                    var fd = (Shifted(i, h, j, h) - Shifted(i, h, j, -h) - Shifted(i, -h, j, h) + Shifted(i, -h, j, -h)) / (4 * h * h);
-                    Assert.Equal(fd, hm[i * 9 + j], 1e-3);
-                }
-            }
+            Derivatives.AssertMatchFiniteDifferences(tri);
         }
     }
 }

@@ -117,15 +117,6 @@ namespace EQlib.Tests
             return (iga, nodes);
         }
 
-        private static double Compute(IObjective objective, double[] df, double[] hm)
-        {
-            var g = new RefVector(df);
-            var h = new RefMatrix(hm, df.Length, df.Length);
-            double f = 0;
-            objective.Compute(ref f, ref g, ref h, Request.All);
-            return f;
-        }
-
         [Fact]
         public void APatchStretchedAsTwoTrianglesHasTheirEnergy()
         {
@@ -136,7 +127,7 @@ namespace EQlib.Tests
             foreach (var node in nodes)
                 node.Location = move(node.Location);
 
-            Assert.Equal(1, Compute(iga, new double[12], new double[144]) / (2 * Compute(triangle, new double[9], new double[81])), 1e-9);
+            Assert.Equal(1, Derivatives.Energy(iga) / (2 * Derivatives.Energy(triangle)), 1e-9);
         }
 
         [Fact]
@@ -146,29 +137,7 @@ namespace EQlib.Tests
             var random = new Random(1);
             foreach (var node in nodes)
                 node.Location += new Vector3(random.NextDouble(), random.NextDouble(), random.NextDouble()) * 0.1;
-            var df = new double[12];
-            var hm = new double[144];
-            Compute(iga, df, hm);
-            var x = iga.Parameters;
-            const double h = 1e-4;
-            double Shifted(int i, double di, int j, double dj)
-            {
-                x[i].Value += di;
-                x[j].Value += dj;
-                var f = Compute(iga, new double[12], new double[144]);
-                x[i].Value -= di;
-                x[j].Value -= dj;
-                return f;
-            }
-            for (var i = 0; i < 12; i++)
-            {
-                Assert.Equal(df[i], (Shifted(i, h, i, 0) - Shifted(i, -h, i, 0)) / (2 * h), 1e-4);
-                for (var j = i; j < 12; j++)
-                {
-                    var fd = (Shifted(i, h, j, h) - Shifted(i, h, j, -h) - Shifted(i, -h, j, h) + Shifted(i, -h, j, -h)) / (4 * h * h);
-                    Assert.Equal(fd, hm[i * 12 + j], 1e-3);
-                }
-            }
+            Derivatives.AssertMatchFiniteDifferences(iga);
         }
     }
 }
