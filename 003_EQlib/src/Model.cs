@@ -17,7 +17,6 @@ namespace EQlib
             Nodes = builder.Nodes;
             DesignElements = builder.DesignElements;
             Properties = builder.Properties;
-            Geometries = builder.Geometries;
             ControlMeshes = builder.ControlMeshes;
             Timestamp = Guid.NewGuid();
             Problem = new Problem(this, builder.Objectives);
@@ -33,7 +32,6 @@ namespace EQlib
         public List<Node> Nodes { get; }
         public Collections.DesignElementCollection DesignElements { get; }
         public Collections.PropertyCollection Properties { get; }
-        public Collections.EntityCollection Geometries { get; }
         public ControlMeshCollection ControlMeshes { get; }
         public Problem Problem { get; }
 

@@ -70,8 +70,6 @@ namespace Grasshopper.Kernel.Types
 
         public Guid ReferenceID { get; set; }
 
-        public bool IsReferencedGeometry => ReferenceID != Guid.Empty;
-
         public override string TypeDescription => $"Contains a {TypeName.ToLower()}";
     }
 

@@ -50,8 +50,6 @@ namespace EQlib.Solvers
         public double[] G { get; }
         public double[,] H { get; }
 
-        public int NbVariables => _active.Length;
-
         public double[] GetX() => _active.Select(i => _variables[i].Value).ToArray();
 
         public void SetX(double[] x)
