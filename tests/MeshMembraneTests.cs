@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EQlib.DesignElements;
 using EQlib.Plugin.Components;
-using EQlib.Solvers;
+using EQnet.Plugin.Components.SolverComponents;
 using Grasshopper.Kernel;
 using Rhino.Geometry;
 using Xunit;
@@ -28,15 +28,18 @@ namespace EQlib.Tests
 
         static bool OnBoundary(Vector3 p) => p.X % 1 == 0 || p.Y % 1 == 0;
 
-        // The elements, with a support fixing x, y and z at each boundary vertex of the mesh.
-        static Model Supported(Mesh mesh, params DesignElement[] elements) => Model.Create(elements.Concat(
-            mesh.Vertices.Select(o => (Vector3)o).Where(OnBoundary).Select(o => (DesignElement)SupportNodeElement.Create(o, true, true, true)))
-            .ToList(), new ModelSettings { AbsoluteTolerance = 0.001 });
-
-        static Model Membrane(Strategies strategy, out Mesh mesh)
+        // The grid with its corner raised into "eq Membrane" with the strategy, prestress (1, 1, 0) and
+        // no material, "eq Support Node" at its boundary vertices, "eq Model" and the solver.
+        static (SolveNewtonRaphsonComponent Solver, ExtractGeometry Extract) FormFinding(Strategies strategy, int iterations)
         {
-            mesh = Grid(0.5);
-            return Supported(mesh, MembraneMeshElement.Create(Entity(mesh), 0, 0, 1, new Vector3(1, 1, 0), strategy));
+            var mesh = Grid(0.5);
+            var membrane = new ConstructMembrane { Strategy = strategy }.Set(0, mesh).Set(3, new Vector3d(1, 1, 0));
+            var supports = new ConstructSupportNode().Set(0, mesh.Vertices.Select(o => (object)(Point3d)o).Where(o => OnBoundary((Point3d)o)).ToArray());
+            var model = new ConstructModel().Wire(0, membrane).Wire(0, supports);
+            var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, iterations);
+            var extract = new ExtractGeometry().Wire(0, solver).Wire(1, membrane);
+            Definition.Run(membrane, supports, model, solver, extract);
+            return (solver, extract);
         }
 
         // Standard keeps the built reference, so each coordinate's equilibrium is linear; the corner's
@@ -45,31 +48,26 @@ namespace EQlib.Tests
         [Fact]
         public void StandardFormFindingConvergesAndTheMeshFollows()
         {
-            var model = Membrane(Strategies.Standard, out var mesh);
-            var solver = NewtonSolver.Create(model.Problem);
-            solver.MaximumIterations = 50;
-            solver.Run();
-            model.AfterSolve();
+            var (solver, extract) = FormFinding(Strategies.Standard, 50);
 
-            Assert.True(solver.ResidualNorm < solver.ResidualTolerance);
-            var solved = (Mesh)model.DesignElements.Single(o => o is MembraneMeshElement).ExtractGeometry(new ExtractGeometryArgs()).Single();
-            Assert.All(model.Nodes, o => Assert.Contains(solved.Vertices, v => ((Vector3)v - o.Location).Length < 1e-6));
-            Assert.True(((Vector3)solved.Vertices[6] - (Vector3)mesh.Vertices[6]).Length > 1e-3);
+            Assert.True((double)solver.Out(1)[0] < 1e-5);
+            var solved = (Mesh)extract.Out().Single();
+            Assert.All(((Model)solver.Out()[0]).Nodes, o => Assert.Contains(solved.Vertices, v => ((Vector3)v - o.Location).Length < 1e-6));
+            Assert.True(((Vector3)solved.Vertices[6] - (Vector3)Grid(0.5).Vertices[6]).Length > 1e-3);
         }
 
         [Fact]
         public void UrsResidualFallsOverRepeatedSolvesAndTheInnerNodesRise()
         {
-            var model = Membrane(Strategies.URS, out _);
-            var solver = NewtonSolver.Create(model.Problem);
-            var norms = new List<double>();
-            for (var k = 0; k < 5; k++)
+            var (solver, _) = FormFinding(Strategies.URS, 1);
+            var norms = new List<double> { (double)solver.Out(1)[0] };
+            for (var k = 0; k < 4; k++)
             {
-                solver.Run();
-                norms.Add(solver.ResidualNorm);
+                Definition.Run(solver);
+                norms.Add((double)solver.Out(1)[0]);
             }
             Assert.All(norms.Zip(norms.Skip(1), (a, b) => b < a), Assert.True);
-            Assert.All(model.Nodes.Where(o => !OnBoundary(o.Location)), o => Assert.True(o.Location.Z > 0));
+            Assert.All(((Model)solver.Out()[0]).Nodes.Where(o => !OnBoundary(o.Location)), o => Assert.True(o.Location.Z > 0));
         }
 
         // One triangle, its third node then moved from (0, 1, 0) to (0, 2, 0): the load follows the
@@ -103,17 +101,17 @@ namespace EQlib.Tests
         public void LoadedMeshSagsAndTheSupportsCarryTheLoad()
         {
             var mesh = Grid(0);
+            var membrane = new ConstructMembrane().Set(0, mesh).Set(2, IsotropicMaterial.Create(100, 0.3)).Set(3, new Vector3d(1, 1, 0));
             var load = new ConstructSurfaceLoad().Set(0, mesh).Set(1, new Vector3d(0, 0, -1));
-            Definition.Run(load);
-            var model = Supported(mesh, MembraneMeshElement.Create(Entity(mesh), 100, 0.3, 1, new Vector3(1, 1, 0), Strategies.Standard),
-                (DesignElement)load.Out().Single());
-            var solver = NewtonSolver.Create(model.Problem);
-            solver.MaximumIterations = 50;
-            solver.Run();
+            var supports = new ConstructSupportNode().Set(0, mesh.Vertices.Select(o => (object)(Point3d)o).Where(o => OnBoundary((Point3d)o)).ToArray());
+            var model = new ConstructModel().Wire(0, membrane).Wire(0, load).Wire(0, supports);
+            var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, 50);
+            Definition.Run(membrane, load, supports, model, solver);
 
-            Assert.True(solver.ResidualNorm < solver.ResidualTolerance);
-            Assert.True(model.Nodes.Single(o => o.Location.X == 0.5 && o.Location.Y == 0.5).Location.Z < -0.01);
-            Assert.Equal(1, model.Nodes.Where(o => OnBoundary(o.Location)).Sum(o => o.Residual.Z), 6);
+            var solved = (Model)solver.Out()[0];
+            Assert.True((double)solver.Out(1)[0] < 1e-5);
+            Assert.True(solved.Nodes.Single(o => o.Location.X == 0.5 && o.Location.Y == 0.5).Location.Z < -0.01);
+            Assert.Equal(1, solved.Nodes.Where(o => OnBoundary(o.Location)).Sum(o => o.Residual.Z), 6);
         }
 
         [Fact]
