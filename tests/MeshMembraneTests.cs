@@ -28,13 +28,17 @@ namespace EQlib.Tests
 
         static bool OnBoundary(Vector3 p) => p.X % 1 == 0 || p.Y % 1 == 0;
 
+        // "eq Support Node" fixing x, y and z at each boundary vertex of the mesh.
+        static ConstructSupportNode Supports(Mesh mesh) =>
+            new ConstructSupportNode().Set(0, mesh.Vertices.Select(o => (Point3d)o).Where(o => OnBoundary(o)).Cast<object>().ToArray());
+
         // The grid with its corner raised into "eq Membrane" with the strategy, prestress (1, 1, 0) and
         // no material, "eq Support Node" at its boundary vertices, "eq Model" and the solver.
         static (SolveNewtonRaphsonComponent Solver, ExtractGeometry Extract) FormFinding(Strategies strategy, int iterations)
         {
             var mesh = Grid(0.5);
             var membrane = new ConstructMembrane { Strategy = strategy }.Set(0, mesh).Set(3, new Vector3d(1, 1, 0));
-            var supports = new ConstructSupportNode().Set(0, mesh.Vertices.Select(o => (object)(Point3d)o).Where(o => OnBoundary((Point3d)o)).ToArray());
+            var supports = Supports(mesh);
             var model = new ConstructModel().Wire(0, membrane).Wire(0, supports);
             var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, iterations);
             var extract = new ExtractGeometry().Wire(0, solver).Wire(1, membrane);
@@ -103,7 +107,7 @@ namespace EQlib.Tests
             var mesh = Grid(0);
             var membrane = new ConstructMembrane().Set(0, mesh).Set(2, IsotropicMaterial.Create(100, 0.3)).Set(3, new Vector3d(1, 1, 0));
             var load = new ConstructSurfaceLoad().Set(0, mesh).Set(1, new Vector3d(0, 0, -1));
-            var supports = new ConstructSupportNode().Set(0, mesh.Vertices.Select(o => (object)(Point3d)o).Where(o => OnBoundary((Point3d)o)).ToArray());
+            var supports = Supports(mesh);
             var model = new ConstructModel().Wire(0, membrane).Wire(0, load).Wire(0, supports);
             var solver = new SolveNewtonRaphsonComponent().Wire(0, model).Set(2, 50);
             Definition.Run(membrane, load, supports, model, solver);
