@@ -21,16 +21,9 @@ namespace EQlib
 
         public HashSet<string> Tags { get; }
 
-        /// <summary>
-        /// Set when a property of the element changes, so Update knows to refresh it.
-        /// </summary>
-        public bool Updated { get; protected set; }
-
         public BoundingBox BoundingBox { get; protected set; } = BoundingBox.Empty;
 
         public abstract DesignElement Duplicate();
-
-        public virtual void Update() { }
 
         // Builder phases
         public void CollectProperties(ModelBuilder builder) => OnCollectProperties(builder);

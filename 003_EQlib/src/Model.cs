@@ -51,8 +51,6 @@ namespace EQlib
             foreach (var property in Properties.Values)
                 property.Update();
             foreach (var element in DesignElements)
-                element.Update();
-            foreach (var element in DesignElements)
                 element.BeforeCompute(this);
         }
 
