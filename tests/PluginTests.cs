@@ -1,4 +1,7 @@
+using System;
+using System.Linq;
 using EQlib.Plugin.Components;
+using Grasshopper.Kernel;
 using Xunit;
 
 namespace EQlib.Tests
@@ -11,6 +14,17 @@ namespace EQlib.Tests
             var icon = new ConstructLoadNode().Icon_24x24;
             Assert.Equal(24, icon.Width);
             Assert.Equal(24, icon.Height);
+        }
+
+        [Fact]
+        public void EachComponentAndParameterOfThePluginHasItsOwnId()
+        {
+            // Grasshopper loads one object per id, so a shared id hides all but one of them.
+            var ids = typeof(Model).Assembly.GetTypes()
+                .Where(t => !t.IsAbstract && !t.ContainsGenericParameters && t.IsSubclassOf(typeof(GH_ActiveObject)))
+                .Select(t => ((GH_ActiveObject)Activator.CreateInstance(t, true)).ComponentGuid).ToList();
+            Assert.True(ids.Count > 20);
+            Assert.Equal(ids.Count, ids.Distinct().Count());
         }
     }
 }

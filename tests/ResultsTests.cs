@@ -24,15 +24,17 @@ namespace EQlib.Tests
             return (Mesh)results.Out().Single();
         }
 
-        [Fact]
-        public void AMoveOfFiveGivesHalfShadeEverywhereWithTheDefaultSettings()
+        [Theory]
+        [InlineData(5, 127)]
+        [InlineData(20, 255)]
+        public void AMoveGivesItsShadeEverywhereWithTheDefaultSettings(double move, int shade)
         {
             var moved = Square();
-            moved.Translate(0, 0, 5);
+            moved.Translate(0, 0, move);
             var mesh = Run(moved);
             Assert.Equal(mesh.Vertices.Count, mesh.VertexColors.Count);
             Assert.NotEqual(0, mesh.Vertices.Count);
-            Assert.All(mesh.VertexColors.Cast<System.Drawing.Color>(), c => Assert.Equal((127, 127, 127), (c.R, c.G, c.B)));
+            Assert.All(mesh.VertexColors.Cast<System.Drawing.Color>(), c => Assert.Equal((shade, shade, shade), ((int)c.R, (int)c.G, (int)c.B)));
         }
 
         [Fact]

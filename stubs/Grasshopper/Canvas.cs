@@ -33,8 +33,11 @@ namespace Grasshopper.GUI.Canvas
         public Graphics Graphics { get; }
     }
 
-    /// <summary>A rounded box with centred text, as components and buttons are drawn.</summary>
-    public class GH_Capsule
+    /// <summary>
+    /// A rounded box with centred text, as components and buttons are drawn. Disposable as in
+    /// Grasshopper; this one holds no resources between renders.
+    /// </summary>
+    public class GH_Capsule : IDisposable
     {
         private GH_Capsule(RectangleF box, RectangleF textBox, GH_Palette palette, string text)
         {
@@ -51,6 +54,8 @@ namespace Grasshopper.GUI.Canvas
 
         public static GH_Capsule CreateTextCapsule(RectangleF box, RectangleF textbox, GH_Palette palette, string text) =>
             new GH_Capsule(box, textbox, palette, text);
+
+        public void Dispose() { }
 
         public void Render(Graphics graphics, bool selected, bool locked, bool hidden)
         {

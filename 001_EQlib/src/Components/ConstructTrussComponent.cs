@@ -19,7 +19,7 @@ namespace EQlib.Components
     /// </summary>
     public class ConstructTrussComponent : GH_Component
     {
-        public override Guid ComponentGuid => new Guid("{CAF65952-2950-4B6B-ACC4-417DC0B0749A}");
+        public override Guid ComponentGuid => new Guid("{FDBD6DB2-5478-4F9E-B24C-7E47B5A295C3}");
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
 

@@ -16,7 +16,7 @@ namespace EQlib.Components
     /// </summary>
     public class ExtractGeometryComponent : GH_Component
     {
-        public override Guid ComponentGuid => new Guid("{8D976B9A-8D1A-43B0-9BB9-EAF970C42E2B}");
+        public override Guid ComponentGuid => new Guid("{E8FA100C-EC2C-48E0-8359-74727CAE6DCD}");
 
         public override GH_Exposure Exposure => GH_Exposure.tertiary;
 

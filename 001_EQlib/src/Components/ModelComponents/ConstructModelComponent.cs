@@ -16,7 +16,7 @@ namespace EQlib.Components.ModelComponents
     /// </summary>
     public class ConstructModelComponent : GH_Component
     {
-        public override Guid ComponentGuid => new Guid("{8E35655F-594B-419B-97E3-D63DF23515B7}");
+        public override Guid ComponentGuid => new Guid("{2E4A180C-6936-427D-BCFB-A3F967012CBD}");
 
         public override GH_Exposure Exposure => GH_Exposure.primary;
 

@@ -58,14 +58,15 @@ public class SolveComponentAttributes : GH_ComponentAttributes
       base.Render(canvas, graphics, channel);
       Bounds = _thisBounds;
 
-      // The button is drawn only in the Wires channel, so it is painted once per redraw.
-      if (channel != GH_CanvasChannel.Wires || _trigBounds.Height <= 0.0)
+      // The button is drawn only in the Objects channel, with the body, so it is painted once per
+      // redraw and not covered by objects drawn after the wires.
+      if (channel != GH_CanvasChannel.Objects || _trigBounds.Height <= 0.0)
         return;
 
       string msg = "Compute";
       var pal = GH_Palette.Normal;
 
-      GH_Capsule cap = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, pal, msg);
+      using GH_Capsule cap = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, pal, msg);
       cap.Render(graphics, Selected, _comp.Locked, _comp.Hidden);
     }
 

@@ -13,7 +13,7 @@ namespace EQlib.Plugin.ModelComponents {
     public class ConstructModel : GH_Component {
         protected override System.Drawing.Bitmap Icon { get; } = Resources.eqlib_m_model;
         public override GH_Exposure Exposure { get; } = GH_Exposure.primary;
-        public override Guid ComponentGuid => new Guid("{8E35655F-594B-419B-97E3-D63DF23515B7}");
+        public override Guid ComponentGuid => new Guid("{303E1DCE-544D-4D8A-9496-EDE6F5A1B6C6}");
         
         public ConstructModel() : base("eq Model", "Model", string.Empty, "EQ", "3 | Model") { }
 

@@ -15,7 +15,7 @@ namespace EQlib.Plugin.ModelComponents {
     public class ExtractGeometry : GH_Component {
         protected override System.Drawing.Bitmap Icon { get; } = Resources.eqlib_m_deconstruct_model;
         public override GH_Exposure Exposure { get; } = GH_Exposure.primary;
-        public override Guid ComponentGuid => new Guid("{8D976B9A-8D1A-43B0-9BB9-EAF970C42E2B}");
+        public override Guid ComponentGuid => new Guid("{B3368A33-CA6E-4163-9FD5-3B93A18098B4}");
 
         public ExtractGeometry() : base("eq Extract Geometries", "Geometry", string.Empty, "EQ", "3 | Model") { }
 

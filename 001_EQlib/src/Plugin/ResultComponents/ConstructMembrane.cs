@@ -62,9 +62,9 @@ namespace EQlib.Plugin.ResultComponents
                     // compares points with equal parameters, not nearest points.
                     var p2 = actualBrep.Surfaces[0].PointAt(u,v);
 
-                    // Dividing by 10 means a displacement of 10 units gives full intensity. For
-                    // example, a move of 5 units gives 0.5, and 0.5 × 255 casts to 127.
-                    var disp = (p2-p1).Length/10;
+                    // Dividing by 10 means a displacement of 10 units or more gives full intensity.
+                    // For example, a move of 5 units gives 0.5, and 0.5 × 255 casts to 127.
+                    var disp = Math.Min((p2-p1).Length/10, 1);
 
                     mesh.VertexColors.SetColor(i, Color.FromArgb(0, (byte)(disp*255), (byte)(disp*255), (byte)(disp*255)));
                 }

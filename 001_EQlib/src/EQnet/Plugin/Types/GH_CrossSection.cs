@@ -47,6 +47,6 @@ namespace EQlib.Plugin.Types
         }
 
         public override IGH_Goo Duplicate() => new GH_CrossSection(Value);
-        public override string ToString() => Value.ToString();
+        public override string ToString() => Value?.ToString() ?? "Null cross section";
     }
 }

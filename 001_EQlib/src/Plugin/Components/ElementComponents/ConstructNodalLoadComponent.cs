@@ -12,7 +12,7 @@ namespace EQlib.Plugin.Components.ElementComponents
     /// </summary>
     public class ConstructNodalLoadComponent : GH_Component
     {
-        public override Guid ComponentGuid => new Guid("{90B05E07-92E8-472E-A6B7-564FA343CE50}");
+        public override Guid ComponentGuid => new Guid("{FF051CF7-C9DC-47C4-8648-4104B61B478C}");
         
         public override GH_Exposure Exposure => GH_Exposure.primary;
 

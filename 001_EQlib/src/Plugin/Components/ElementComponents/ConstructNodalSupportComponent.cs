@@ -11,7 +11,7 @@ namespace EQlib.Plugin.Components.ElementComponents
     /// </summary>
     public class ConstructNodalSupportComponent : GH_Component
     {
-        public override Guid ComponentGuid => new Guid("{B081180F-02EE-437B-8B65-4EB805B4CAFA}");
+        public override Guid ComponentGuid => new Guid("{7B9BEB90-3356-4015-B9FE-C6F362EC03E9}");
         
         public override GH_Exposure Exposure => GH_Exposure.primary;
 

@@ -53,7 +53,7 @@ namespace EQnet.Plugin.Components.SolverComponents
                 return;
 
             var trigText = "Compute";
-            var trigCapsule = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, GH_Palette.Normal, trigText);
+            using var trigCapsule = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, GH_Palette.Normal, trigText);
             
             trigCapsule.Render(graphics, Selected, _comp.Locked, _comp.Hidden);
         }
