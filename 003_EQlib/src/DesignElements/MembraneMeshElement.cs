@@ -76,7 +76,6 @@ namespace EQlib.DesignElements
 
         protected override void OnCreateObjectivesAndConstraints(ModelBuilder builder)
         {
-            // MembraneTriangle stores its weight without using it.
             _triangles = Triangles(MeshEntity.Value, ControlMesh).Select(o => new MembraneTriangle(o[0], o[1], o[2],
                 YoungsModulus, PoissonsRatio, Thickness, Prestress, 1, Strategy == Strategies.URS)).ToList();
             builder.AddObjectives(_triangles);

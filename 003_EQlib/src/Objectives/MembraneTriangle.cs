@@ -68,8 +68,8 @@ namespace EQlib.Objectives
             prestress = prestress.Cross(prestress2);
             var ar = prestress.Length;
             area *= ar;
-            V = trans.TransposedDot(_prestress) * (_thickness * area / 2.0);
-            W = Weight3.Create(trans, _d, area / 4.0);
+            V = trans.TransposedDot(_prestress) * (_thickness * area * _weight / 2.0);
+            W = Weight3.Create(trans, _d, area * _weight / 4.0);
             RefA = refA;
         }
 

@@ -88,10 +88,7 @@ internal class ShellIga : Objective
         // second derivatives on it. If a1 and a2 are parallel, the cross product is zero and the
         // normalisation has nothing to scale.
         var direction2 = LinearAlgebra.Normalized(LinearAlgebra.Cross(a1, a2));
-        // This overload scales the bending weight by 2.0. The overload below stores
-        // Weight3.Create(t, c, da) without that factor, so the two give different bending
-        // stiffness for the same inputs.
-        data.Wb = 2.0 * Weight3.Create(t, cb, da);
+        data.Wb = Weight3.Create(t, cb, da);
         // The curvature reference is ordered (a11, a22, a12), projected on the unit normal.
         // Compute builds y2 in the same order from a3, a5 and a4, so that order must match.
         data.RefAb = new Vector3d(LinearAlgebra.Dot(a11, direction2), LinearAlgebra.Dot(a22, direction2), LinearAlgebra.Dot(a12, direction2));
