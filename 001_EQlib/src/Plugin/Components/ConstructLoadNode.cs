@@ -30,19 +30,19 @@ public class ConstructLoadNode : GH_Component
     protected override void SolveInstance(IGH_DataAccess DA)
     {
       var p = default(Point3d);
-      var v = default(Vector3d);
+      var load = default(Vector3d);
 
       // Both inputs are required. If either read fails, the solve ends and this iteration produces
       // no output.
       if (!DA.GetData(0, ref p))
         return;
 
-      if (!DA.GetData(1, ref v))
+      if (!DA.GetData(1, ref load))
         return;
 
       // The point and the vector are both cast to Vector3, so the location is passed on as a
       // position vector.
-      var element = EQlib.DesignElements.LoadNodeElement.Create((Vector3)p, (Vector3)v);
+      var element = EQlib.DesignElements.LoadNodeElement.Create((Vector3)p, (Vector3)load);
 
       DA.SetData(0, element);
     }

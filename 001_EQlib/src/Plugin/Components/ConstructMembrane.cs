@@ -114,12 +114,12 @@ public class ConstructMembrane : GH_Component
     private IEnumerable<DesignElement> CreateElements(Types.GH_Brep ghBrep, IsotropicMaterial material, double thickness, Vector3 prestress)
     {
       var brep = ghBrep.Value;
-      var breptId = Utility.ID(ghBrep);
+      var brepId = Utility.ID(ghBrep);
       foreach (var face in brep.Faces)
       {
         // Each face gets the Brep ID with the face index as its minor part, so faces 0 and 2 get
         // distinct IDs. This factory takes thickness before the material constants.
-        var entity = new Entity<BrepFace>(breptId.WithMinor(ComponentTypes.Member, (uint)face.FaceIndex), face);
+        var entity = new Entity<BrepFace>(brepId.WithMinor(ComponentTypes.Member, (uint)face.FaceIndex), face);
         yield return DesignElements.MembraneNurbsElement.Create(entity, thickness, material.YoungsModulus, material.PoissonsRatio, prestress, Strategy);
       }
     }

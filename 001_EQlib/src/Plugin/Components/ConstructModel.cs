@@ -48,12 +48,12 @@ public class ConstructModel : GH_Component
       if (!DA.GetDataList(0, elements))
         return;
 
-      var modelArgs = new ModelSettings()
+      var settings = new ModelSettings()
       {
         AbsoluteTolerance = DocumentTolerance()
       };
 
-      var model = Model.Create(elements, modelArgs);
+      var model = Model.Create(elements, settings);
 
       DA.SetData(0, model);
     }

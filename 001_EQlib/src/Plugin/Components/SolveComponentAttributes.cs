@@ -63,11 +63,8 @@ public class SolveComponentAttributes : GH_ComponentAttributes
       if (channel != GH_CanvasChannel.Objects || _trigBounds.Height <= 0.0)
         return;
 
-      string msg = "Compute";
-      var pal = GH_Palette.Normal;
-
-      using GH_Capsule cap = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, pal, msg);
-      cap.Render(graphics, Selected, _comp.Locked, _comp.Hidden);
+      using GH_Capsule capsule = GH_Capsule.CreateTextCapsule(_trigBounds, _trigBounds, GH_Palette.Normal, "Compute");
+      capsule.Render(graphics, Selected, _comp.Locked, _comp.Hidden);
     }
 
     public override GH_ObjectResponse RespondToMouseDoubleClick(GH_Canvas sender, GH_CanvasMouseEvent e)

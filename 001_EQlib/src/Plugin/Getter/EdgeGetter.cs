@@ -13,9 +13,8 @@ namespace EQlib.Plugin.Getter
             GetObject getObject = new GetObject();
             getObject.SetCommandPrompt("Edge to reference");
             getObject.GeometryFilter = ObjectType.Curve | ObjectType.EdgeFilter;
-            GetResult num = getObject.Get();
             // Cancel, nothing picked or any other result gives null rather than an empty edge.
-            if (num != GetResult.Object)
+            if (getObject.Get() != GetResult.Object)
                 return null;
             ObjRef objRef = getObject.Object(0);
             var id = objRef.ObjectId;
@@ -32,9 +31,8 @@ namespace EQlib.Plugin.Getter
             getObject.SetCommandPrompt("Edge to reference");
             getObject.GeometryFilter = ObjectType.Curve | ObjectType.EdgeFilter;
             // At least one object, no upper limit.
-            GetResult num = getObject.GetMultiple(1, 0);
             // Callers must handle null on cancel, as distinct from a list.
-            if (num != GetResult.Object)
+            if (getObject.GetMultiple(1, 0) != GetResult.Object)
                 return null;
 
             var edges = new List<GH_Edge>();

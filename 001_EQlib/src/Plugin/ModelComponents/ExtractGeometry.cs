@@ -53,15 +53,14 @@ namespace EQlib.Plugin.ModelComponents {
             var outputGeometry = new List<GeometryBase>();
             var outputElements = new List<DesignElement>();
 
-            DesignElement element = default;
             if (extractAll) {
                 // Capacity only sets storage; each element may give any number of geometries, so
                 // the two outputs need not match one to one.
                 outputElements.Capacity = model.DesignElements.Count;
 
-                foreach (var ele in model.DesignElements) {
-                    outputGeometry.AddRange(ele.ExtractGeometry(argsExtract));
-                    outputElements.Add(ele);
+                foreach (var element in model.DesignElements) {
+                    outputGeometry.AddRange(element.ExtractGeometry(argsExtract));
+                    outputElements.Add(element);
                 }
             } else {
                 outputElements.Capacity = elements.Count;
@@ -72,7 +71,7 @@ namespace EQlib.Plugin.ModelComponents {
                 foreach (var id in ids) {
                     // IDs absent from the model are skipped silently; a duplicate ID is extracted
                     // once per occurrence.
-                    if (model.DesignElements.TryGetValue(id, out element)) {
+                    if (model.DesignElements.TryGetValue(id, out var element)) {
                         outputGeometry.AddRange(element.ExtractGeometry(argsExtract));
                         outputElements.Add(element);
                     }

@@ -48,8 +48,8 @@ namespace EQlib.Plugin.Parameters {
             };
 
             // Every item across all branches is baked with the same arguments and attributes.
-            foreach (GH_Element obj in m_data) {
-                obj.Value.Bake(bakeArgs);
+            foreach (GH_Element ghElement in m_data) {
+                ghElement.Value.Bake(bakeArgs);
             }
         }
         #endregion

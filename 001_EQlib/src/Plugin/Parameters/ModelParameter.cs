@@ -33,8 +33,8 @@ namespace EQlib.Plugin.Parameters {
         public void BakeGeometry(RhinoDoc doc, ObjectAttributes att, List<Guid> obj_ids) {
             // Bake arguments are built per model so that each one carries that model's own
             // timestamp.
-            foreach (GH_Model obj in m_data) {
-                var bakeArgs = new BakeArgs(obj.Value.Timestamp) {
+            foreach (GH_Model ghModel in m_data) {
+                var bakeArgs = new BakeArgs(ghModel.Value.Timestamp) {
                     ModelSettings = new ModelSettings() {
                         AbsoluteTolerance = doc.ModelAbsoluteTolerance
                     },
@@ -45,7 +45,7 @@ namespace EQlib.Plugin.Parameters {
 
                 // Only design elements are baked; other model data such as nodes is not written to
                 // the document.
-                foreach (var element in obj.Value.DesignElements) {
+                foreach (var element in ghModel.Value.DesignElements) {
                     element.Bake(bakeArgs);
                 }
             }

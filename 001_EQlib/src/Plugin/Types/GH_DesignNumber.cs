@@ -60,8 +60,7 @@ namespace EQlib.Plugin.Types
             // Throws if the value is null, since GetType is called on it.
             if(typeof(Q).IsAssignableFrom(m_value.GetType()))
             {
-                object ptr = m_value;
-                target = (Q)ptr;
+                target = (Q)(object)m_value;
                 return true;
             }
             return false;

@@ -40,18 +40,18 @@ namespace EQnet.Plugin.Components.SolverComponents
 
         protected override void SolveInstance(IGH_DataAccess DA)
         {
-            EQlib.Model m  = null;
+            EQlib.Model model = null;
             double damping = 0.0;
             int maxIter    = 0;
             double tol     = 0.0;
 
             // If any input is missing, the run ends without setting outputs.
-            if (!DA.GetData(0, ref m))          return;
+            if (!DA.GetData(0, ref model))          return;
             if (!DA.GetData(1, ref damping))    return;
             if (!DA.GetData(2, ref maxIter))    return;
             if (!DA.GetData(3, ref tol))        return;
 
-            var solver = NewtonSolver.Create(m.Problem);
+            var solver = NewtonSolver.Create(model.Problem);
 
             solver.Damping           = damping;
             solver.MaximumIterations = maxIter;
@@ -60,9 +60,9 @@ namespace EQnet.Plugin.Components.SolverComponents
             solver.Run();
 
             // AfterSolve is called only after Run returns, so it sees the solver's final state.
-            m.AfterSolve();
+            model.AfterSolve();
 
-            DA.SetData(0, m);
+            DA.SetData(0, model);
             DA.SetData(1, solver.ResidualNorm);
         }
 
