@@ -45,8 +45,7 @@ public struct ComponentID : IEquatable<ComponentID>
 
     public static ComponentID CreateNew()
     {
-        var guid = Guid.NewGuid();
-        return Create(ComponentTypes.None, guid, 0);
+        return Create(ComponentTypes.None, Guid.NewGuid(), 0);
     }
 
     public static ComponentID Create(ComponentTypes type, Guid major, uint minor)
@@ -97,7 +96,7 @@ public struct ComponentID : IEquatable<ComponentID>
 
 
     // Equals from object
-    public override bool Equals(object? obj) => obj is ComponentID guid && Equals(guid);
+    public override bool Equals(object? obj) => obj is ComponentID other && Equals(other);
 
 
     public override int GetHashCode()

@@ -38,8 +38,7 @@ public class ControlMesh : IReadOnlyList<Node>
 
     public static ControlMesh Create(ComponentID id, IEnumerable<Node> items, bool couple)
     {
-        var nodes = items.ToList();
-        return new ControlMesh(id, nodes.ToArray(), null, couple);
+        return new ControlMesh(id, items.ToArray(), null, couple);
     }
 
     public static ControlMesh Create(ComponentID id, IEnumerable<(int Id, Node Node)> items, bool couple)
@@ -78,8 +77,7 @@ public class ControlMesh : IReadOnlyList<Node>
         {
             // e.Id is the point's position in the array the tree was built from, which matches
             // _nodes order.
-            var node = _nodes[e.Id];
-            nodes.Add(node);
+            nodes.Add(_nodes[e.Id]);
         };
         _rTree.Search(sphere, eventHandler);
 
@@ -98,7 +96,7 @@ public class ControlMesh : IReadOnlyList<Node>
             // Stops at the first hit. This is the first node reported, not the nearest one.
             e.Cancel = true;
         };
-        _rTree.Search(sphere, eventHandler!);
+        _rTree.Search(sphere, eventHandler);
 
         return foundNode;
     }

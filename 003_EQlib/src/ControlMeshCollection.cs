@@ -39,13 +39,12 @@ public class ControlMeshCollection : IReadOnlyDictionary<ComponentID, ControlMes
 
     public void Add(ControlMesh mesh)
     {
-        var id = _meshes.Count;
+        var index = _meshes.Count;
         _meshes.Add(mesh);
-        _meshIds.Add(mesh.Id, id);
+        _meshIds.Add(mesh.Id, index);
 
-        var bb = mesh.BoundingBox;
         // The box is captured now. If nodes move, call Update to re-index it.
-        _rTree.Insert(bb, id);
+        _rTree.Insert(mesh.BoundingBox, index);
     }
 
     public ControlMesh Add<T>(Entity<T> entity, IEnumerable<Node> nodes, bool couple)
@@ -69,8 +68,7 @@ public class ControlMeshCollection : IReadOnlyDictionary<ComponentID, ControlMes
 
             // The box search only preselects meshes. Each mesh then checks its own points against
             // the sphere.
-            var foundNodes = controlMesh.FindByLocation(location, tolerance);
-            foreach (var node in foundNodes) 
+            foreach (var node in controlMesh.FindByLocation(location, tolerance))
                 nodes.Add(node);
         };
         _rTree.Search(sphere, eventHandler);
@@ -108,8 +106,7 @@ public class ControlMeshCollection : IReadOnlyDictionary<ComponentID, ControlMes
         {
             var mesh = _meshes[i];
             mesh.Update();
-            var bb = mesh.BoundingBox;
-            _rTree.Insert(bb, i);    
+            _rTree.Insert(mesh.BoundingBox, i);
         }
     }
 
@@ -130,16 +127,15 @@ public class ControlMeshCollection : IReadOnlyDictionary<ComponentID, ControlMes
 
     public bool TryGetValue(ComponentID key, out ControlMesh value)
     {
-        var exists = _meshIds.TryGetValue(key, out var id);
-        if (exists)
+        if (_meshIds.TryGetValue(key, out var index))
         {
-            value = _meshes[id];
-            return exists;
+            value = _meshes[index];
+            return true;
         }
 
         // Unknown key: returns false with a null value.
         value = null!;
-        return exists;
+        return false;
     }
 
     IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

@@ -59,7 +59,7 @@ namespace EQlib.Geometry
         /// Every contour must lie in the plane spanned by the base plane's Y axis and negated Z
         /// axis, otherwise a bare exception is thrown.
         /// </summary>
-        public static CrossSection CreateFromContours(Plane basePlane, Curve[] contours, bool shiftToCeneroid = false)
+        public static CrossSection CreateFromContours(Plane basePlane, Curve[] contours, bool shiftToCentroid = false)
         {
             var projectionPlane = new Plane(basePlane.Origin, basePlane.YAxis, -basePlane.ZAxis);
             foreach (var contour in contours)
@@ -84,9 +84,9 @@ namespace EQlib.Geometry
 
             // Picks centroid-based moments when shifting to the centroid, otherwise moments about
             // the world origin.
-            var momentOfInerta = shiftToCeneroid ? areaMassProperties.CentroidCoordinatesMomentsOfInertia : areaMassProperties.WorldCoordinatesMomentsOfInertia;
+            var momentsOfInertia = shiftToCentroid ? areaMassProperties.CentroidCoordinatesMomentsOfInertia : areaMassProperties.WorldCoordinatesMomentsOfInertia;
 
-            return new CrossSection(Guid.NewGuid(), area, momentOfInerta);
+            return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
 
 
@@ -99,11 +99,11 @@ namespace EQlib.Geometry
             if (radius < 0) throw new Exception("Negative radius");
 
             double area = Math.Pow(radius, 2) * Math.PI;
-            double uno = Math.PI / 4 * Math.Pow(radius, 4);
-            double due = uno;
-            double tre = uno + due;
+            double iy = Math.PI / 4 * Math.Pow(radius, 4);
+            double iz = iy;
+            double ip = iy + iz;
 
-            var momentsOfInertia = new Vector3d(tre, uno, due);
+            var momentsOfInertia = new Vector3d(ip, iy, iz);
             return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
 
@@ -114,11 +114,11 @@ namespace EQlib.Geometry
         public static CrossSection CreateCircle()
         {
             double area = 1;
-            double uno = 1 / (Math.PI * 4);
-            double due = uno;
-            double tre = uno + due;
+            double iy = 1 / (Math.PI * 4);
+            double iz = iy;
+            double ip = iy + iz;
 
-            var momentsOfInertia = new Vector3d(tre, uno, due);
+            var momentsOfInertia = new Vector3d(ip, iy, iz);
             return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
 
@@ -137,11 +137,11 @@ namespace EQlib.Geometry
 
 
             double area = (Math.Pow(radius1, 2) - Math.Pow(radius2, 2)) * Math.PI;
-            double uno = Math.PI / 4 * (Math.Pow(radius1, 4) - Math.Pow(radius2, 4));
-            double due = uno;
-            double tre = uno + due;
+            double iy = Math.PI / 4 * (Math.Pow(radius1, 4) - Math.Pow(radius2, 4));
+            double iz = iy;
+            double ip = iy + iz;
 
-            var momentsOfInertia = new Vector3d(tre, uno, due);
+            var momentsOfInertia = new Vector3d(ip, iy, iz);
             return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
 
@@ -167,11 +167,11 @@ namespace EQlib.Geometry
             if (height < 0) throw new Exception("Negative height");
 
             double area = width * height;
-            double uno = width * Math.Pow(height, 3) / 12;
-            double due = height * Math.Pow(width, 3) / 12;
-            double tre = uno + due;
+            double iy = width * Math.Pow(height, 3) / 12;
+            double iz = height * Math.Pow(width, 3) / 12;
+            double ip = iy + iz;
 
-            var momentsOfInertia = new Vector3d(tre, uno, due);
+            var momentsOfInertia = new Vector3d(ip, iy, iz);
             return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
 
@@ -190,11 +190,11 @@ namespace EQlib.Geometry
 
 
             double area = width1 * height1 - width2 * height2;
-            double uno = (width1 * Math.Pow(height1, 3) - width2 * Math.Pow(height2, 3)) / 12;
-            double due = (height1 * Math.Pow(width1, 3) - height2 * Math.Pow(width2, 3)) / 12;
-            double tre = uno + due;
+            double iy = (width1 * Math.Pow(height1, 3) - width2 * Math.Pow(height2, 3)) / 12;
+            double iz = (height1 * Math.Pow(width1, 3) - height2 * Math.Pow(width2, 3)) / 12;
+            double ip = iy + iz;
 
-            var momentsOfInertia = new Vector3d(tre, uno, due);
+            var momentsOfInertia = new Vector3d(ip, iy, iz);
             return new CrossSection(Guid.NewGuid(), area, momentsOfInertia);
         }
     }

@@ -15,8 +15,7 @@ namespace EQlib
         public override IEntity Duplicate()
         {
             // Shallow duplicate; the copy keeps the same ID so lookups by ID find it.
-            var dupli = (LineCurve)Value.DuplicateShallow();
-            return new LineCurveEntity(ID, dupli);
+            return new LineCurveEntity(ID, (LineCurve)Value.DuplicateShallow());
         }
 
 

@@ -14,8 +14,7 @@ namespace EQlib
 
         public override IEntity Duplicate()
         {
-            var dupli = (Mesh)Value.DuplicateShallow();
-            return new MeshEntity(ID, dupli);
+            return new MeshEntity(ID, (Mesh)Value.DuplicateShallow());
         }
 
 

@@ -38,8 +38,7 @@ namespace EQlib
                 if (element == null) continue;
                 if (modelBuilder.DesignElements.Contains(element)) continue;
 
-                var dupli = element.Duplicate();
-                modelBuilder.DesignElements.Add(dupli);
+                modelBuilder.DesignElements.Add(element.Duplicate());
             }
 
             modelBuilder.Geometries = new Collections.EntityCollection();
@@ -112,9 +111,9 @@ namespace EQlib
                 return (T)existing;
             }
 
-            var dupli = geometryEntity.Duplicate();
-            Geometries.Add(dupli);
-            return (T)dupli;
+            var duplicate = geometryEntity.Duplicate();
+            Geometries.Add(duplicate);
+            return (T)duplicate;
         }
 
         public Node CreateNode(Point3d location)

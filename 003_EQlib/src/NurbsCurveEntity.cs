@@ -12,8 +12,7 @@ namespace EQlib
         public override IEntity Duplicate()
         {
             // Shallow duplicate with the same ID, so it is found again by ID in the builder.
-            var dupli = (NurbsCurve)Value.DuplicateShallow();
-            return new NurbsCurveEntity(ID, dupli);
+            return new NurbsCurveEntity(ID, (NurbsCurve)Value.DuplicateShallow());
         }
 
 

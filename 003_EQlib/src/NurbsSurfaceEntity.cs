@@ -14,8 +14,7 @@ namespace EQlib
 
         public override IEntity Duplicate()
         {
-            var dupli = (NurbsSurface)Value.DuplicateShallow();
-            return new NurbsSurfaceEntity(ID, dupli);
+            return new NurbsSurfaceEntity(ID, (NurbsSurface)Value.DuplicateShallow());
         }
 
 

@@ -81,34 +81,33 @@ namespace EQlib.Objectives
             df.SetZero();
             hm.SetZero();
             var count = _nodes.Count;
-            var c2 = count * 3;
-            ref var df2 = ref df.Begin;
-            ref var hm2 = ref hm.Begin;
+            var size = count * 3;
+            ref var dfBegin = ref df.Begin;
+            ref var hmBegin = ref hm.Begin;
             // Row-major index helper over the dense 3n x 3n Hessian buffer.
-            var m = new MatrixAccess(c2, c2);
-            foreach (var data1 in _data)
+            var m = new MatrixAccess(size, size);
+            foreach (var data in _data)
             {
-                var a1 = NurbsUtility.EvaluateGeometry(_nodes, data1.ShapeFunctions, 1);
-                var a2 = NurbsUtility.EvaluateGeometry(_nodes, data1.ShapeFunctions, 2);
-                var cc = new Vector3(a1.Dot(a1), a2.Dot(a2), a1.Dot(a2));
-                var v = data1.V;
+                var a1 = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 1);
+                var a2 = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 2);
+                var actA = new Vector3(a1.Dot(a1), a2.Dot(a2), a1.Dot(a2));
+                var v = data.V;
                 // With UpdateReference set, the reference metric is reset to the current one. Then
                 // cm is zero and the entry contributes only prestress terms.
                 if (UpdateReference)
                 {
                     var tran = Matrix3.CartesianTransformation(a1, a2, out _);
-                    var p = a1.Cross(a2);
-                    var ar = p.Length;
+                    var area = a1.Cross(a2).Length;
                     // Turns the stored per-area prestress back into a force at the current area
                     // before transforming it into the current frame.
-                    p = data1.V * ar;
+                    var p = data.V * area;
                     v = tran.TransposedDot(p);
                     // This overwrites the stored reference metric, so each call moves the
                     // reference onto the state it evaluates.
-                    data1.RefA = cc;
+                    data.RefA = actA;
                 }
-                var cm = cc - data1.RefA;
-                var b = data1.W.Dot(cm);
+                var cm = actA - data.RefA;
+                var b = data.W.Dot(cm);
                 if (request.HasFlag(Request.F))
                 {
                     f += 0.5 * b.Dot(cm) + v.Dot(cm);
@@ -124,25 +123,22 @@ namespace EQlib.Objectives
                 {
                     // Derivatives of the metric terms a1.a1, a2.a2 and a1.a2 with respect to a1
                     // and a2, weighted by stress. The third component enters both a1 and a2.
-                    var x = 2.0 * a1.X * p1 + a2.X * p3;
-                    var y = 2.0 * a1.Y * p1 + a2.Y * p3;
-                    var z = 2.0 * a1.Z * p1 + a2.Z * p3;
-                    var xx = 2.0 * a2.X * p2 + a1.X * p3;
-                    var xy = 2.0 * a2.Y * p2 + a1.Y * p3;
-                    var xz = 2.0 * a2.Z * p2 + a1.Z * p3;
+                    var g1x = 2.0 * a1.X * p1 + a2.X * p3;
+                    var g1y = 2.0 * a1.Y * p1 + a2.Y * p3;
+                    var g1z = 2.0 * a1.Z * p1 + a2.Z * p3;
+                    var g2x = 2.0 * a2.X * p2 + a1.X * p3;
+                    var g2y = 2.0 * a2.Y * p2 + a1.Y * p3;
+                    var g2z = 2.0 * a2.Z * p2 + a1.Z * p3;
                     for (var i = 0; i < count; i++)
                     {
                         var ix = i * 3;
-                        var xi = data1.ShapeFunctions[1, i];
-                        var yi = data1.ShapeFunctions[2, i];
+                        var xi = data.ShapeFunctions[1, i];
+                        var yi = data.ShapeFunctions[2, i];
                         // Unsafe.Add skips bounds checks, so df must hold at least 3 * count
                         // entries.
-                        ref var df0 = ref Unsafe.Add(ref df2, ix);
-                        df0 += x * xi + xx * yi;
-                        ref var df1 = ref Unsafe.Add(ref df2, ix + 1);
-                        df1 += y * xi + xy * yi;
-                        ref var df11 = ref Unsafe.Add(ref df2, ix + 2);
-                        df11 += z * xi + xz * yi;
+                        Unsafe.Add(ref dfBegin, ix) += g1x * xi + g2x * yi;
+                        Unsafe.Add(ref dfBegin, ix + 1) += g1y * xi + g2y * yi;
+                        Unsafe.Add(ref dfBegin, ix + 2) += g1z * xi + g2z * yi;
                     }
                 }
 
@@ -156,77 +152,62 @@ namespace EQlib.Objectives
                     // The r-coefficients combine the material stiffness with the outer products of
                     // the tangents. The 2 * p terms on the block diagonals are the geometric
                     // stiffness from the current stress.
-                    var raa00 = 4.0 * zaa.W00 * data1.W.W00 + 4.0 * zab.M00 * data1.W.W02 + zbb.W00 * data1.W.W22 + 2.0 * p1;
-                    var raa01 = 4.0 * zaa.W01 * data1.W.W00 + 2.0 * zab.M01 * data1.W.W02 + 2.0 * zab.M10 * data1.W.W02 + zbb.W01 * data1.W.W22;
-                    var raa02 = 4.0 * zaa.W02 * data1.W.W00 + 2.0 * zab.M02 * data1.W.W02 + 2.0 * zab.M20 * data1.W.W02 + zbb.W02 * data1.W.W22;
-                    var rab00 = 4.0 * zab.M00 * data1.W.W01 + 2.0 * zaa.W00 * data1.W.W02 + 2.0 * zbb.W00 * data1.W.W12 + zab.M00 * data1.W.W22 + p3;
-                    var rab01 = 4.0 * zab.M01 * data1.W.W01 + 2.0 * zaa.W01 * data1.W.W02 + 2.0 * zbb.W01 * data1.W.W12 + zab.M10 * data1.W.W22;
-                    var rab02 = 4.0 * zab.M02 * data1.W.W01 + 2.0 * zaa.W02 * data1.W.W02 + 2.0 * zbb.W02 * data1.W.W12 + zab.M20 * data1.W.W22;
-                    var rab10 = 4.0 * zaa.W11 * data1.W.W00 + 4.0 * zab.M11 * data1.W.W02 + zbb.W11 * data1.W.W22 + 2.0 * p1;
-                    var rab11 = 4.0 * zaa.W12 * data1.W.W00 + 2.0 * zab.M12 * data1.W.W02 + 2.0 * zab.M21 * data1.W.W02 + zbb.W12 * data1.W.W22;
-                    var rab12 = 4.0 * zab.M10 * data1.W.W01 + 2.0 * zaa.W01 * data1.W.W02 + 2.0 * zbb.W01 * data1.W.W12 + zab.M01 * data1.W.W22;
-                    var rab20 = 4.0 * zab.M11 * data1.W.W01 + 2.0 * zaa.W11 * data1.W.W02 + 2.0 * zbb.W11 * data1.W.W12 + zab.M11 * data1.W.W22 + p3;
-                    var rab21 = 4.0 * zab.M12 * data1.W.W01 + 2.0 * zaa.W12 * data1.W.W02 + 2.0 * zbb.W12 * data1.W.W12 + zab.M21 * data1.W.W22;
-                    var rab22 = 4.0 * zaa.W22 * data1.W.W00 + 4.0 * zab.M22 * data1.W.W02 + zbb.W22 * data1.W.W22 + 2.0 * p1;
-                    var rba00 = 4.0 * zab.M20 * data1.W.W01 + 2.0 * zaa.W02 * data1.W.W02 + 2.0 * zbb.W02 * data1.W.W12 + zab.M02 * data1.W.W22;
-                    var rba01 = 4.0 * zab.M21 * data1.W.W01 + 2.0 * zaa.W12 * data1.W.W02 + 2.0 * zbb.W12 * data1.W.W12 + zab.M12 * data1.W.W22;
-                    var rba02 = 4.0 * zab.M22 * data1.W.W01 + 2.0 * zaa.W22 * data1.W.W02 + 2.0 * zbb.W22 * data1.W.W12 + zab.M22 * data1.W.W22 + p3;
-                    var rba10 = 4.0 * zbb.W00 * data1.W.W11 + 4.0 * zab.M00 * data1.W.W12 + zaa.W00 * data1.W.W22 + 2.0 * p2;
-                    var rba11 = 4.0 * zbb.W01 * data1.W.W11 + 2.0 * zab.M01 * data1.W.W12 + 2.0 * zab.M10 * data1.W.W12 + zaa.W01 * data1.W.W22;
-                    var rba12 = 4.0 * zbb.W02 * data1.W.W11 + 2.0 * zab.M02 * data1.W.W12 + 2.0 * zab.M20 * data1.W.W12 + zaa.W02 * data1.W.W22;
-                    var rba20 = 4.0 * zbb.W11 * data1.W.W11 + 4.0 * zab.M11 * data1.W.W12 + zaa.W11 * data1.W.W22 + 2.0 * p2;
-                    var rba21 = 4.0 * zbb.W12 * data1.W.W11 + 2.0 * zab.M12 * data1.W.W12 + 2.0 * zab.M21 * data1.W.W12 + zaa.W12 * data1.W.W22;
-                    var rba22 = 4.0 * zbb.W22 * data1.W.W11 + 4.0 * zab.M22 * data1.W.W12 + 2.0 * p2 + zaa.W22 * data1.W.W22;
+                    var raa00 = 4.0 * zaa.W00 * data.W.W00 + 4.0 * zab.M00 * data.W.W02 + zbb.W00 * data.W.W22 + 2.0 * p1;
+                    var raa01 = 4.0 * zaa.W01 * data.W.W00 + 2.0 * zab.M01 * data.W.W02 + 2.0 * zab.M10 * data.W.W02 + zbb.W01 * data.W.W22;
+                    var raa02 = 4.0 * zaa.W02 * data.W.W00 + 2.0 * zab.M02 * data.W.W02 + 2.0 * zab.M20 * data.W.W02 + zbb.W02 * data.W.W22;
+                    var rab00 = 4.0 * zab.M00 * data.W.W01 + 2.0 * zaa.W00 * data.W.W02 + 2.0 * zbb.W00 * data.W.W12 + zab.M00 * data.W.W22 + p3;
+                    var rab01 = 4.0 * zab.M01 * data.W.W01 + 2.0 * zaa.W01 * data.W.W02 + 2.0 * zbb.W01 * data.W.W12 + zab.M10 * data.W.W22;
+                    var rab02 = 4.0 * zab.M02 * data.W.W01 + 2.0 * zaa.W02 * data.W.W02 + 2.0 * zbb.W02 * data.W.W12 + zab.M20 * data.W.W22;
+                    var rab10 = 4.0 * zaa.W11 * data.W.W00 + 4.0 * zab.M11 * data.W.W02 + zbb.W11 * data.W.W22 + 2.0 * p1;
+                    var rab11 = 4.0 * zaa.W12 * data.W.W00 + 2.0 * zab.M12 * data.W.W02 + 2.0 * zab.M21 * data.W.W02 + zbb.W12 * data.W.W22;
+                    var rab12 = 4.0 * zab.M10 * data.W.W01 + 2.0 * zaa.W01 * data.W.W02 + 2.0 * zbb.W01 * data.W.W12 + zab.M01 * data.W.W22;
+                    var rab20 = 4.0 * zab.M11 * data.W.W01 + 2.0 * zaa.W11 * data.W.W02 + 2.0 * zbb.W11 * data.W.W12 + zab.M11 * data.W.W22 + p3;
+                    var rab21 = 4.0 * zab.M12 * data.W.W01 + 2.0 * zaa.W12 * data.W.W02 + 2.0 * zbb.W12 * data.W.W12 + zab.M21 * data.W.W22;
+                    var rab22 = 4.0 * zaa.W22 * data.W.W00 + 4.0 * zab.M22 * data.W.W02 + zbb.W22 * data.W.W22 + 2.0 * p1;
+                    var rba00 = 4.0 * zab.M20 * data.W.W01 + 2.0 * zaa.W02 * data.W.W02 + 2.0 * zbb.W02 * data.W.W12 + zab.M02 * data.W.W22;
+                    var rba01 = 4.0 * zab.M21 * data.W.W01 + 2.0 * zaa.W12 * data.W.W02 + 2.0 * zbb.W12 * data.W.W12 + zab.M12 * data.W.W22;
+                    var rba02 = 4.0 * zab.M22 * data.W.W01 + 2.0 * zaa.W22 * data.W.W02 + 2.0 * zbb.W22 * data.W.W12 + zab.M22 * data.W.W22 + p3;
+                    var rba10 = 4.0 * zbb.W00 * data.W.W11 + 4.0 * zab.M00 * data.W.W12 + zaa.W00 * data.W.W22 + 2.0 * p2;
+                    var rba11 = 4.0 * zbb.W01 * data.W.W11 + 2.0 * zab.M01 * data.W.W12 + 2.0 * zab.M10 * data.W.W12 + zaa.W01 * data.W.W22;
+                    var rba12 = 4.0 * zbb.W02 * data.W.W11 + 2.0 * zab.M02 * data.W.W12 + 2.0 * zab.M20 * data.W.W12 + zaa.W02 * data.W.W22;
+                    var rba20 = 4.0 * zbb.W11 * data.W.W11 + 4.0 * zab.M11 * data.W.W12 + zaa.W11 * data.W.W22 + 2.0 * p2;
+                    var rba21 = 4.0 * zbb.W12 * data.W.W11 + 2.0 * zab.M12 * data.W.W12 + 2.0 * zab.M21 * data.W.W12 + zaa.W12 * data.W.W22;
+                    var rba22 = 4.0 * zbb.W22 * data.W.W11 + 4.0 * zab.M22 * data.W.W12 + 2.0 * p2 + zaa.W22 * data.W.W22;
                     for (var i = 0; i < count; i++)
                     {
                         var ix = i * 3;
-                        var si = data1.ShapeFunctions[1, i];
-                        var ti = data1.ShapeFunctions[2, i];
+                        var si = data.ShapeFunctions[1, i];
+                        var ti = data.ShapeFunctions[2, i];
                         var si2 = si * si;
                         var sit = si * ti;
                         var tis = ti * si;
                         var ti2 = ti * ti;
-                        ref var hm0 = ref m.Get(ref hm2, ix, ix);
-                        hm0 += raa00 * si2 + rab00 * tis + rab00 * sit + rba10 * ti2;
-                        ref var hm01 = ref m.Get(ref hm2, ix, ix + 1);
-                        hm01 += raa01 * si2 + rab12 * tis + rab01 * sit + rba11 * ti2;
-                        ref var hm02 = ref m.Get(ref hm2, ix, ix + 2);
-                        hm02 += raa02 * si2 + rba00 * tis + rab02 * sit + rba12 * ti2;
-                        ref var hm11 = ref m.Get(ref hm2, ix + 1, ix + 1);
-                        hm11 += rab10 * si2 + rab20 * tis + rab20 * sit + rba20 * ti2;
-                        ref var hm12 = ref m.Get(ref hm2, ix + 1, ix + 2);
-                        hm12 += rab11 * si2 + rba01 * tis + rab21 * sit + rba21 * ti2;
-                        ref var hm22 = ref m.Get(ref hm2, ix + 2, ix + 2);
-                        hm22 += rab22 * si2 + rba02 * tis + rba02 * sit + rba22 * ti2;
+                        m.Get(ref hmBegin, ix, ix) += raa00 * si2 + rab00 * tis + rab00 * sit + rba10 * ti2;
+                        m.Get(ref hmBegin, ix, ix + 1) += raa01 * si2 + rab12 * tis + rab01 * sit + rba11 * ti2;
+                        m.Get(ref hmBegin, ix, ix + 2) += raa02 * si2 + rba00 * tis + rab02 * sit + rba12 * ti2;
+                        m.Get(ref hmBegin, ix + 1, ix + 1) += rab10 * si2 + rab20 * tis + rab20 * sit + rba20 * ti2;
+                        m.Get(ref hmBegin, ix + 1, ix + 2) += rab11 * si2 + rba01 * tis + rab21 * sit + rba21 * ti2;
+                        m.Get(ref hmBegin, ix + 2, ix + 2) += rab22 * si2 + rba02 * tis + rba02 * sit + rba22 * ti2;
                         // Off-diagonal node blocks are written in full 3x3 because block (i, j) is
                         // not symmetric in itself.
                         for (var j = i + 1; j < count; j++)
                         {
                             var jx = j * 3;
-                            var sj = data1.ShapeFunctions[1, j];
-                            var tj = data1.ShapeFunctions[2, j];
+                            var sj = data.ShapeFunctions[1, j];
+                            var tj = data.ShapeFunctions[2, j];
                             var sisj = si * sj;
                             var sitj = si * tj;
                             var tisj = ti * sj;
                             var titj = ti * tj;
-                            ref var hm03 = ref m.Get(ref hm2, ix, jx);
-                            hm03 += raa00 * sisj + rab00 * tisj + rab00 * sitj + rba10 * titj;
-                            ref var hm13 = ref m.Get(ref hm2, ix, jx + 1);
-                            hm13 += raa01 * sisj + rab12 * tisj + rab01 * sitj + rba11 * titj;
-                            ref var hm23 = ref m.Get(ref hm2, ix, jx + 2);
-                            hm23 += raa02 * sisj + rba00 * tisj + rab02 * sitj + rba12 * titj;
-                            ref var hm01to0 = ref m.Get(ref hm2, ix + 1, jx);
-                            hm01to0 += raa01 * sisj + rab01 * tisj + rab12 * sitj + rba11 * titj;
-                            ref var hm14 = ref m.Get(ref hm2, ix + 1, jx + 1);
-                            hm14 += rab10 * sisj + rab20 * tisj + rab20 * sitj + rba20 * titj;
-                            ref var hm24 = ref m.Get(ref hm2, ix + 1, jx + 2);
-                            hm24 += rab11 * sisj + rba01 * tisj + rab21 * sitj + rba21 * titj;
-                            ref var hm20to0 = ref m.Get(ref hm2, ix + 2, jx);
-                            hm20to0 += raa02 * sisj + rab02 * tisj + rba00 * sitj + rba12 * titj;
-                            ref var hm21to1 = ref m.Get(ref hm2, ix + 2, jx + 1);
-                            hm21to1 += rab11 * sisj + rab21 * tisj + rba01 * sitj + rba21 * titj;
-                            ref var hm25 = ref m.Get(ref hm2, ix + 2, jx + 2);
-                            hm25 += rab22 * sisj + rba02 * tisj + rba02 * sitj + rba22 * titj;
+                            m.Get(ref hmBegin, ix, jx) += raa00 * sisj + rab00 * tisj + rab00 * sitj + rba10 * titj;
+                            m.Get(ref hmBegin, ix, jx + 1) += raa01 * sisj + rab12 * tisj + rab01 * sitj + rba11 * titj;
+                            m.Get(ref hmBegin, ix, jx + 2) += raa02 * sisj + rba00 * tisj + rab02 * sitj + rba12 * titj;
+                            m.Get(ref hmBegin, ix + 1, jx) += raa01 * sisj + rab01 * tisj + rab12 * sitj + rba11 * titj;
+                            m.Get(ref hmBegin, ix + 1, jx + 1) += rab10 * sisj + rab20 * tisj + rab20 * sitj + rba20 * titj;
+                            m.Get(ref hmBegin, ix + 1, jx + 2) += rab11 * sisj + rba01 * tisj + rab21 * sitj + rba21 * titj;
+                            m.Get(ref hmBegin, ix + 2, jx) += raa02 * sisj + rab02 * tisj + rba00 * sitj + rba12 * titj;
+                            m.Get(ref hmBegin, ix + 2, jx + 1) += rab11 * sisj + rab21 * tisj + rba01 * sitj + rba21 * titj;
+                            m.Get(ref hmBegin, ix + 2, jx + 2) += rab22 * sisj + rba02 * tisj + rba02 * sitj + rba22 * titj;
                         }
                     }
                 }

@@ -61,13 +61,10 @@ namespace EQlib.Objectives
             // The triangle area is half the cross-product length of the two edges. For example,
             // edges (1,0,0) and (0,1,0) give an area of 0.5.
             double area = 0.5;
-            // The variable named prestress only holds the edge cross product here. The area comes
-            // from the node positions and not from refA1 and refA2.
-            var prestress = _nodeB.Location - _nodeA.Location;
-            var prestress2 = _nodeC.Location - _nodeA.Location;
-            prestress = prestress.Cross(prestress2);
-            var ar = prestress.Length;
-            area *= ar;
+            // The area comes from the node positions and not from refA1 and refA2.
+            var edgeB = _nodeB.Location - _nodeA.Location;
+            var edgeC = _nodeC.Location - _nodeA.Location;
+            area *= edgeB.Cross(edgeC).Length;
             V = trans.TransposedDot(_prestress) * (_thickness * area * _weight / 2.0);
             W = Weight3.Create(trans, _d, area * _weight / 4.0);
             RefA = refA;
@@ -75,16 +72,16 @@ namespace EQlib.Objectives
 
         public override void Compute(ref double f, ref RefVector df, ref RefMatrix hm, Request request)
         {
-            var refA1 = _nodeB.Location - _nodeA.Location;
-            var refA2 = _nodeC.Location - _nodeA.Location;
+            var a1 = _nodeB.Location - _nodeA.Location;
+            var a2 = _nodeC.Location - _nodeA.Location;
             // When the reference is updated each call, the strain becomes zero and only prestress
             // contributes.
             if (UpdateReference)
             {
-                Update(refA1, refA2);
+                Update(a1, a2);
             }
 
-            var a = new Vector3(refA1.Dot(refA1), refA2.Dot(refA2), refA1.Dot(refA2)) - RefA;
+            var a = new Vector3(a1.Dot(a1), a2.Dot(a2), a1.Dot(a2)) - RefA;
             var c = W.Dot(a);
             // This element assigns f, df and hm instead of adding to them, so it fully owns its
             // 9-entry buffers.
@@ -93,16 +90,16 @@ namespace EQlib.Objectives
             var p1 = V.X + c.X;
             var p2 = V.Y + c.Y;
             var p3 = V.Z + c.Z;
-            var x = 2.0 * refA1.X * p1 + refA2.X * p3;
-            var y = 2.0 * refA1.Y * p1 + refA2.Y * p3;
-            var z = 2.0 * refA1.Z * p1 + refA2.Z * p3;
-            var xx = 2.0 * refA2.X * p2 + refA1.X * p3;
-            var xy = 2.0 * refA2.Y * p2 + refA1.Y * p3;
-            var xz = 2.0 * refA2.Z * p2 + refA1.Z * p3;
+            var g1x = 2.0 * a1.X * p1 + a2.X * p3;
+            var g1y = 2.0 * a1.Y * p1 + a2.Y * p3;
+            var g1z = 2.0 * a1.Z * p1 + a2.Z * p3;
+            var g2x = 2.0 * a2.X * p2 + a1.X * p3;
+            var g2y = 2.0 * a2.Y * p2 + a1.Y * p3;
+            var g2z = 2.0 * a2.Z * p2 + a1.Z * p3;
 
-            var zaa = refA1.OuterProduct();
-            var zab = refA1.OuterProduct(refA2);
-            var zbb = refA2.OuterProduct();
+            var zaa = a1.OuterProduct();
+            var zab = a1.OuterProduct(a2);
+            var zbb = a2.OuterProduct();
             var raa00 = 4 * zaa.W00 * W.W00 + 4 * zab.M00 * W.W02 + zbb.W00 * W.W22 + 2 * p1;
             var raa01 = 4 * zaa.W01 * W.W00 + 2 * zab.M01 * W.W02 + 2 * zab.M10 * W.W02 + zbb.W01 * W.W22;
             var raa02 = 4 * zaa.W02 * W.W00 + 2 * zab.M02 * W.W02 + 2 * zab.M20 * W.W02 + zbb.W02 * W.W22;
@@ -127,15 +124,15 @@ namespace EQlib.Objectives
 
             // Node A's gradient is the negative sum of the B and C parts, because both edges start
             // at A.
-            df[0] = -x - xx;
-            df[1] = -y - xy;
-            df[2] = -z - xz;
-            df[3] = x;
-            df[4] = y;
-            df[5] = z;
-            df[6] = xx;
-            df[7] = xy;
-            df[8] = xz;
+            df[0] = -g1x - g2x;
+            df[1] = -g1y - g2y;
+            df[2] = -g1z - g2z;
+            df[3] = g1x;
+            df[4] = g1y;
+            df[5] = g1z;
+            df[6] = g2x;
+            df[7] = g2y;
+            df[8] = g2z;
             // Only the upper triangle of the 9x9 matrix is filled. Blocks for node A are built
             // from the B and C blocks with sign changes, following from a1 = B - A and a2 = C - A.
             hm[0, 0] = raa00 + 2 * rab00 + rba10;

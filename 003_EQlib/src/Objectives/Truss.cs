@@ -64,10 +64,10 @@ namespace EQlib.Objectives {
 
             if (request.HasFlag(Request.Df) || request.HasFlag(Request.Hm)) {
                 // Derivative of the energy with respect to d; it scales every gradient entry.
-                var l = V + d * W;
-                var dxdx = 2 * dx;
-                var dydy = 2 * dy;
-                var dzdz = 2 * dz;
+                var stress = V + d * W;
+                var gx = 2 * dx;
+                var gy = 2 * dy;
+                var gz = 2 * dz;
 
                 // Signs of the partial derivatives of dx, dy and dz with respect to node a (minus)
                 // and node b (plus).
@@ -79,9 +79,9 @@ namespace EQlib.Objectives {
                 var dzp = 1;
 
                 if (request.HasFlag(Request.Df)) {
-                    var lx = l * dxdx;
-                    var ly = l * dydy;
-                    var lz = l * dzdz;
+                    var lx = stress * gx;
+                    var ly = stress * gy;
+                    var lz = stress * gz;
 
                     df[0] = lx * dxm;
                     df[1] = ly * dym;
@@ -92,49 +92,45 @@ namespace EQlib.Objectives {
                     df[5] = lz * dzp;
                 }
 
-                // Each entry is d2f/dd2 times the product of the first derivatives of d, plus 2*l
-                // on same-axis pairs from the curvature of d itself.
+                // Each entry is d2f/dd2 times the product of the first derivatives of d, plus
+                // 2*stress on same-axis pairs from the curvature of d itself.
                 if (request.HasFlag(Request.Hm)) {
-                    var w = W;
-                    const int l2 = 2;
-                    const int l3 = 2;
-                    const int l4 = 2;
-                    var l5 = dxdx * dxdx * w + l2 * l;
-                    var l6 = dxdx * dydy * w;
-                    var l7 = dxdx * dzdz * w;
-                    var l8 = dxdx * dydy * w;
-                    var l9 = dydy * dydy * w + l3 * l;
-                    var l10 = dydy * dzdz * w;
-                    var l11 = dxdx * dzdz * w;
-                    var l12 = dydy * dzdz * w;
-                    var l13 = dzdz * dzdz * w + l4 * l;
+                    var hxx = gx * gx * W + 2 * stress;
+                    var hxy = gx * gy * W;
+                    var hxz = gx * gz * W;
+                    var hyx = gx * gy * W;
+                    var hyy = gy * gy * W + 2 * stress;
+                    var hyz = gy * gz * W;
+                    var hzx = gx * gz * W;
+                    var hzy = gy * gz * W;
+                    var hzz = gz * gz * W + 2 * stress;
 
-                    hm[0, 0] = dxm * dxm * l5;
-                    hm[0, 1] = dxm * dym * l6;
-                    hm[0, 2] = dxm * dzm * l7;
-                    hm[0, 3] = dxm * dxp * l5;
-                    hm[0, 4] = dxm * dyp * l6;
-                    hm[0, 5] = dxm * dzp * l7;
+                    hm[0, 0] = dxm * dxm * hxx;
+                    hm[0, 1] = dxm * dym * hxy;
+                    hm[0, 2] = dxm * dzm * hxz;
+                    hm[0, 3] = dxm * dxp * hxx;
+                    hm[0, 4] = dxm * dyp * hxy;
+                    hm[0, 5] = dxm * dzp * hxz;
 
-                    hm[1, 1] = dym * dym * l9;
-                    hm[1, 2] = dym * dzm * l10;
-                    hm[1, 3] = dxp * dym * l8;
-                    hm[1, 4] = dym * dyp * l9;
-                    hm[1, 5] = dym * dzp * l10;
+                    hm[1, 1] = dym * dym * hyy;
+                    hm[1, 2] = dym * dzm * hyz;
+                    hm[1, 3] = dxp * dym * hyx;
+                    hm[1, 4] = dym * dyp * hyy;
+                    hm[1, 5] = dym * dzp * hyz;
 
-                    hm[2, 2] = dzm * dzm * l13;
-                    hm[2, 3] = dxp * dzm * l11;
-                    hm[2, 4] = dyp * dzm * l12;
-                    hm[2, 5] = dzm * dzp * l13;
+                    hm[2, 2] = dzm * dzm * hzz;
+                    hm[2, 3] = dxp * dzm * hzx;
+                    hm[2, 4] = dyp * dzm * hzy;
+                    hm[2, 5] = dzm * dzp * hzz;
 
-                    hm[3, 3] = dxp * dxp * l5;
-                    hm[3, 4] = dxp * dyp * l6;
-                    hm[3, 5] = dxp * dzp * l7;
+                    hm[3, 3] = dxp * dxp * hxx;
+                    hm[3, 4] = dxp * dyp * hxy;
+                    hm[3, 5] = dxp * dzp * hxz;
 
-                    hm[4, 4] = dyp * dyp * l9;
-                    hm[4, 5] = dyp * dzp * l10;
+                    hm[4, 4] = dyp * dyp * hyy;
+                    hm[4, 5] = dyp * dzp * hyz;
 
-                    hm[5, 5] = dzp * dzp * l13;
+                    hm[5, 5] = dzp * dzp * hzz;
                 }
             }
         }

@@ -40,11 +40,11 @@ namespace EQlib.Objectives
         {
             var a1 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 1);
             var lsq = a1.Dot(a1);
-            // l is 1 / |a1|^2, so a zero tangent gives infinity. For example, lsq = 4 gives l =
-            // 0.25, and w becomes 0.25 * d / 16 * weight.
-            var l = 1.0 / lsq;
-            var w = 0.25 * _d * l * l * weight;
-            var v = 0.5 * l * _area * prestress * weight;
+            // inv is 1 / |a1|^2, so a zero tangent gives infinity. For example, lsq = 4 gives
+            // inv = 0.25, and w becomes 0.25 * d / 16 * weight.
+            var inv = 1.0 / lsq;
+            var w = 0.25 * _d * inv * inv * weight;
+            var v = 0.5 * inv * _area * prestress * weight;
             _data.Add(new Data(lsq, w, v, shapeFunctions));
             return _data.Count - 1;
         }
@@ -56,36 +56,36 @@ namespace EQlib.Objectives
             df.SetZero();
             hm.SetZero();
             var count = _nodes.Count;
-            foreach (var data1 in _data)
+            foreach (var data in _data)
             {
-                var t = NurbsUtility.EvaluateGeometry(_nodes, data1.ShapeFunctions, 1);
+                var t = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 1);
                 var tlsq = t.Dot(t);
                 // The reference length is reset to the current one while the stored weights are
                 // rescaled. After that d is zero.
                 if (UpdateReference)
                 {
-                    data1.Set(tlsq);
+                    data.Set(tlsq);
                 }
 
-                var d = tlsq - data1.RefA;
-                var wd = data1.W * d;
+                var d = tlsq - data.RefA;
+                var wd = data.W * d;
                 if (request.HasFlag(Request.F))
                 {
-                    f += 0.5 * wd * d + data1.V * d;
+                    f += 0.5 * wd * d + data.V * d;
                 }
 
                 // Axial force measure: prestress plus elastic part. It also gives the geometric
-                // term 2 * wd1 on the Hessian diagonal.
-                var wd1 = wd + data1.V;
-                var x = 2.0 * t.X * wd1;
-                var y = 2.0 * t.Y * wd1;
-                var z = 2.0 * t.Z * wd1;
+                // term 2 * force on the Hessian diagonal.
+                var force = wd + data.V;
+                var x = 2.0 * t.X * force;
+                var y = 2.0 * t.Y * force;
+                var z = 2.0 * t.Z * force;
                 if (request.HasFlag(Request.Df))
                 {
                     for (var i = 0; i < count; i++)
                     {
                         var ix = i * 3;
-                        var ti = data1.ShapeFunctions[1, i];
+                        var ti = data.ShapeFunctions[1, i];
                         df[ix] += x * ti;
                         df[ix + 1] += y * ti;
                         df[ix + 2] += z * ti;
@@ -94,17 +94,17 @@ namespace EQlib.Objectives
 
                 if (request.HasFlag(Request.Hm))
                 {
-                    var x4w = 4.0 * data1.W;
-                    var xx = x4w * t.X * t.X + 2.0 * wd1;
+                    var x4w = 4.0 * data.W;
+                    var xx = x4w * t.X * t.X + 2.0 * force;
                     var xy = x4w * t.X * t.Y;
                     var xz = x4w * t.X * t.Z;
-                    var yy = x4w * t.Y * t.Y + 2.0 * wd1;
+                    var yy = x4w * t.Y * t.Y + 2.0 * force;
                     var yz = x4w * t.Y * t.Z;
-                    var zz = x4w * t.Z * t.Z + 2.0 * wd1;
+                    var zz = x4w * t.Z * t.Z + 2.0 * force;
                     for (var i = 0; i < count; i++)
                     {
                         var ix = i * 3;
-                        var ti = data1.ShapeFunctions[1, i];
+                        var ti = data.ShapeFunctions[1, i];
                         var ti2 = ti * ti;
                         // Only the upper triangle is written on diagonal node blocks. Off-diagonal
                         // blocks are written in full.
@@ -117,7 +117,7 @@ namespace EQlib.Objectives
                         for (var j = i + 1; j < count; j++)
                         {
                             var jx = j * 3;
-                            var tj = data1.ShapeFunctions[1, j];
+                            var tj = data.ShapeFunctions[1, j];
                             var tij = ti * tj;
                             hm[ix, jx] += xx * tij;
                             hm[ix, jx + 1] += xy * tij;

@@ -46,21 +46,21 @@ namespace EQlib.Objectives
 
         public void Set(double youngsModulus, double area, double prestress, double refLength)
         {
-            var l = 1.0 / refLength;
-            // A zero reference length falls back to l = 1 so that V and W stay finite.
-            if (double.IsNaN(l) || double.IsInfinity(l)) l = 1.0;
-            V = 0.5 * prestress * area * l;
-            W = 0.25 * youngsModulus * area * Math.Pow(l, 3);
-            // The stored reference is the squared length, to match t2l in Compute.
+            var inv = 1.0 / refLength;
+            // A zero reference length falls back to inv = 1 so that V and W stay finite.
+            if (double.IsNaN(inv) || double.IsInfinity(inv)) inv = 1.0;
+            V = 0.5 * prestress * area * inv;
+            W = 0.25 * youngsModulus * area * Math.Pow(inv, 3);
+            // The stored reference is the squared length, to match actA in Compute.
             RefA = refLength * refLength;
         }
 
         public void Set(double actA)
         {
-            var l = 1.0 / actA;
+            var inv = 1.0 / actA;
             // The same guard covers a zero current squared length.
-            if (double.IsNaN(l) || double.IsInfinity(l)) l = 1.0;
-            var wr = Math.Sqrt(RefA * l);
+            if (double.IsNaN(inv) || double.IsInfinity(inv)) inv = 1.0;
+            var wr = Math.Sqrt(RefA * inv);
             V *= wr;
             W *= Math.Pow(wr, 3);
             RefA = actA;
@@ -70,16 +70,16 @@ namespace EQlib.Objectives
         {
             // Reads the current coordinates straight from Parameters, in the order they were
             // added: A then B.
-            var t1 = (double)Parameters[3] - (double)Parameters[0];
-            var t2 = (double)Parameters[4] - (double)Parameters[1];
-            var t3 = (double)Parameters[5] - (double)Parameters[2];
-            var t2l = t1 * t1 + t2 * t2 + t3 * t3;
+            var dx = (double)Parameters[3] - (double)Parameters[0];
+            var dy = (double)Parameters[4] - (double)Parameters[1];
+            var dz = (double)Parameters[5] - (double)Parameters[2];
+            var actA = dx * dx + dy * dy + dz * dz;
             if (UpdateReference)
             {
-                Set(t2l);
+                Set(actA);
             }
 
-            var d = t2l - RefA;
+            var d = actA - RefA;
             if (request.HasFlag(Request.F))
             {
                 // The energy is assigned, not added. Gradient and Hessian entries are also
@@ -90,15 +90,15 @@ namespace EQlib.Objectives
             if (request.HasFlag(Request.Df) || request.HasFlag(Request.Hm))
             {
                 // dF/d(L^2), the stress term that scales the gradient of the squared length.
-                var f1 = V + d * W;
-                var wx = 2.0 * t1;
-                var wy = 2.0 * t2;
-                var wz = 2.0 * t3;
+                var stress = V + d * W;
+                var wx = 2.0 * dx;
+                var wy = 2.0 * dy;
+                var wz = 2.0 * dz;
                 if (request.HasFlag(Request.Df))
                 {
-                    var x = f1 * wx;
-                    var y = f1 * wy;
-                    var z = f1 * wz;
+                    var x = stress * wx;
+                    var y = stress * wy;
+                    var z = stress * wz;
                     df[0] = -x;
                     df[1] = -y;
                     df[2] = -z;
@@ -109,7 +109,6 @@ namespace EQlib.Objectives
 
                 if (request.HasFlag(Request.Hm))
                 {
-                    var wd4 = W;
                     var xx = wx * wx;
                     var xy = wx * wy;
                     var xz = wx * wz;
@@ -121,27 +120,27 @@ namespace EQlib.Objectives
                     var zz = wz * wz;
                     // Only the upper triangle is filled. Blocks for B equal those for A and the
                     // coupling blocks are their negatives, because only B - A enters.
-                    hm[0, 0] = xx * wd4 + 2.0 * f1;
-                    hm[0, 1] = xy * wd4;
-                    hm[0, 2] = xz * wd4;
-                    hm[0, 3] = -xx * wd4 - 2.0 * f1;
-                    hm[0, 4] = -xy * wd4;
-                    hm[0, 5] = -xz * wd4;
-                    hm[1, 1] = yy * wd4 + 2.0 * f1;
-                    hm[1, 2] = yz * wd4;
-                    hm[1, 3] = -yx * wd4;
-                    hm[1, 4] = -yy * wd4 - 2.0 * f1;
-                    hm[1, 5] = -yz * wd4;
-                    hm[2, 2] = zz * wd4 + 2.0 * f1;
-                    hm[2, 3] = -zx * wd4;
-                    hm[2, 4] = -zy * wd4;
-                    hm[2, 5] = -zz * wd4 - 2.0 * f1;
-                    hm[3, 3] = xx * wd4 + 2.0 * f1;
-                    hm[3, 4] = xy * wd4;
-                    hm[3, 5] = xz * wd4;
-                    hm[4, 4] = yy * wd4 + 2.0 * f1;
-                    hm[4, 5] = yz * wd4;
-                    hm[5, 5] = zz * wd4 + 2.0 * f1;
+                    hm[0, 0] = xx * W + 2.0 * stress;
+                    hm[0, 1] = xy * W;
+                    hm[0, 2] = xz * W;
+                    hm[0, 3] = -xx * W - 2.0 * stress;
+                    hm[0, 4] = -xy * W;
+                    hm[0, 5] = -xz * W;
+                    hm[1, 1] = yy * W + 2.0 * stress;
+                    hm[1, 2] = yz * W;
+                    hm[1, 3] = -yx * W;
+                    hm[1, 4] = -yy * W - 2.0 * stress;
+                    hm[1, 5] = -yz * W;
+                    hm[2, 2] = zz * W + 2.0 * stress;
+                    hm[2, 3] = -zx * W;
+                    hm[2, 4] = -zy * W;
+                    hm[2, 5] = -zz * W - 2.0 * stress;
+                    hm[3, 3] = xx * W + 2.0 * stress;
+                    hm[3, 4] = xy * W;
+                    hm[3, 5] = xz * W;
+                    hm[4, 4] = yy * W + 2.0 * stress;
+                    hm[4, 5] = yz * W;
+                    hm[5, 5] = zz * W + 2.0 * stress;
                 }
             }
         }

@@ -57,10 +57,10 @@ namespace EQlib.Core.Objectives {
         public int Add(MatrixX shapeFunctions, double weight, Vector3 prestress) {
             // Rows 1 and 2 of shapeFunctions hold the derivatives in the two surface directions;
             // row 0 is not used here.
-            var rhs1 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 1);
-            var rhs2 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 2);
+            var a1 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 1);
+            var a2 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 2);
 
-            var t = Matrix3.CartesianTransformation(rhs1, rhs2, out var refA);
+            var t = Matrix3.CartesianTransformation(a1, a2, out var refA);
             // The quarter factor matches using differences of squared metric entries, as in the
             // truss elements.
             var weightA = Weight3.Create(t, _d, weight / 4);
@@ -80,24 +80,24 @@ namespace EQlib.Core.Objectives {
             hm.SetZero();
 
             var n = _nodes.Count;
-            foreach (var dat in _data) {
-                var d1 = NurbsUtility.EvaluateGeometry(_nodes, dat.ShapeFunctions, 1);
-                var d2 = NurbsUtility.EvaluateGeometry(_nodes, dat.ShapeFunctions, 2);
+            foreach (var data in _data) {
+                var d1 = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 1);
+                var d2 = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 2);
 
                 // Strain-like vector: changes in a11, a22 and a12 relative to the reference
                 // metric.
-                var a = new Vector3(d1.Dot(d1), d2.Dot(d2), d1.Dot(d2)) - dat.RefA;
-                var re = dat.WeightA.Dot(a);
+                var a = new Vector3(d1.Dot(d1), d2.Dot(d2), d1.Dot(d2)) - data.RefA;
+                var re = data.WeightA.Dot(a);
 
                 if (request.HasFlag(Request.F)) {
-                    f += 0.5 * re.Dot(a) + dat.WeightPrestressA.Dot(a);
+                    f += 0.5 * re.Dot(a) + data.WeightPrestressA.Dot(a);
                 }
 
                 // Total stress resultant per component (prestress plus elastic), reused by both
                 // the gradient and the Hessian.
-                var r0 = dat.WeightPrestressA.X + re.X;
-                var r1 = dat.WeightPrestressA.Y + re.Y;
-                var r2 = dat.WeightPrestressA.Z + re.Z;
+                var r0 = data.WeightPrestressA.X + re.X;
+                var r1 = data.WeightPrestressA.Y + re.Y;
+                var r2 = data.WeightPrestressA.Z + re.Z;
 
                 if (request.HasFlag(Request.Df)) {
                     // g1 is the derivative with respect to the first base vector and g2 with
@@ -112,8 +112,8 @@ namespace EQlib.Core.Objectives {
 
                     for (var i = 0; i < n; i++) {
                         var j = i * 3;
-                        var nu = dat.ShapeFunctions[1, i];
-                        var nv = dat.ShapeFunctions[2, i];
+                        var nu = data.ShapeFunctions[1, i];
+                        var nv = data.ShapeFunctions[2, i];
 
                         df[j] += g1x * nu + g2x * nv;
                         df[j + 1] += g1y * nu + g2y * nv;
@@ -130,39 +130,39 @@ namespace EQlib.Core.Objectives {
 
                     // Base-vector second derivatives of the energy; the r0, r1 and r2 terms appear
                     // only on same-axis entries and come from the curvature of the metric.
-                    var h00 = 4 * d11.W00 * dat.WeightA.W00 + 4 * d12.M00 * dat.WeightA.W02 + d22.W00 * dat.WeightA.W22 + 2 * r0;
-                    var h10 = 4 * d11.W01 * dat.WeightA.W00 + 2 * d12.M01 * dat.WeightA.W02 + 2 * d12.M10 * dat.WeightA.W02 + d22.W01 * dat.WeightA.W22;
-                    var h20 = 4 * d11.W02 * dat.WeightA.W00 + 2 * d12.M02 * dat.WeightA.W02 + 2 * d12.M20 * dat.WeightA.W02 + d22.W02 * dat.WeightA.W22;
+                    var h00 = 4 * d11.W00 * data.WeightA.W00 + 4 * d12.M00 * data.WeightA.W02 + d22.W00 * data.WeightA.W22 + 2 * r0;
+                    var h10 = 4 * d11.W01 * data.WeightA.W00 + 2 * d12.M01 * data.WeightA.W02 + 2 * d12.M10 * data.WeightA.W02 + d22.W01 * data.WeightA.W22;
+                    var h20 = 4 * d11.W02 * data.WeightA.W00 + 2 * d12.M02 * data.WeightA.W02 + 2 * d12.M20 * data.WeightA.W02 + d22.W02 * data.WeightA.W22;
 
-                    var h01 = 4 * d12.M00 * dat.WeightA.W01 + 2 * d11.W00 * dat.WeightA.W02 + 2 * d22.W00 * dat.WeightA.W12 + d12.M00 * dat.WeightA.W22 + r2;
-                    var h11 = 4 * d12.M01 * dat.WeightA.W01 + 2 * d11.W01 * dat.WeightA.W02 + 2 * d22.W01 * dat.WeightA.W12 + d12.M10 * dat.WeightA.W22;
-                    var h21 = 4 * d12.M02 * dat.WeightA.W01 + 2 * d11.W02 * dat.WeightA.W02 + 2 * d22.W02 * dat.WeightA.W12 + d12.M20 * dat.WeightA.W22;
+                    var h01 = 4 * d12.M00 * data.WeightA.W01 + 2 * d11.W00 * data.WeightA.W02 + 2 * d22.W00 * data.WeightA.W12 + d12.M00 * data.WeightA.W22 + r2;
+                    var h11 = 4 * d12.M01 * data.WeightA.W01 + 2 * d11.W01 * data.WeightA.W02 + 2 * d22.W01 * data.WeightA.W12 + d12.M10 * data.WeightA.W22;
+                    var h21 = 4 * d12.M02 * data.WeightA.W01 + 2 * d11.W02 * data.WeightA.W02 + 2 * d22.W02 * data.WeightA.W12 + d12.M20 * data.WeightA.W22;
 
-                    var h02 = 4 * d11.W11 * dat.WeightA.W00 + 4 * d12.M11 * dat.WeightA.W02 + d22.W11 * dat.WeightA.W22 + 2 * r0;
-                    var h12 = 4 * d11.W12 * dat.WeightA.W00 + 2 * d12.M12 * dat.WeightA.W02 + 2 * d12.M21 * dat.WeightA.W02 + d22.W12 * dat.WeightA.W22;
-                    var h22 = 4 * d12.M10 * dat.WeightA.W01 + 2 * d11.W01 * dat.WeightA.W02 + 2 * d22.W01 * dat.WeightA.W12 + d12.M01 * dat.WeightA.W22;
+                    var h02 = 4 * d11.W11 * data.WeightA.W00 + 4 * d12.M11 * data.WeightA.W02 + d22.W11 * data.WeightA.W22 + 2 * r0;
+                    var h12 = 4 * d11.W12 * data.WeightA.W00 + 2 * d12.M12 * data.WeightA.W02 + 2 * d12.M21 * data.WeightA.W02 + d22.W12 * data.WeightA.W22;
+                    var h22 = 4 * d12.M10 * data.WeightA.W01 + 2 * d11.W01 * data.WeightA.W02 + 2 * d22.W01 * data.WeightA.W12 + d12.M01 * data.WeightA.W22;
 
-                    var h03 = 4 * d12.M11 * dat.WeightA.W01 + 2 * d11.W11 * dat.WeightA.W02 + 2 * d22.W11 * dat.WeightA.W12 + d12.M11 * dat.WeightA.W22 + r2;
-                    var h13 = 4 * d12.M12 * dat.WeightA.W01 + 2 * d11.W12 * dat.WeightA.W02 + 2 * d22.W12 * dat.WeightA.W12 + d12.M21 * dat.WeightA.W22;
-                    var h23 = 4 * d12.M20 * dat.WeightA.W01 + 2 * d11.W02 * dat.WeightA.W02 + 2 * d22.W02 * dat.WeightA.W12 + d12.M02 * dat.WeightA.W22;
+                    var h03 = 4 * d12.M11 * data.WeightA.W01 + 2 * d11.W11 * data.WeightA.W02 + 2 * d22.W11 * data.WeightA.W12 + d12.M11 * data.WeightA.W22 + r2;
+                    var h13 = 4 * d12.M12 * data.WeightA.W01 + 2 * d11.W12 * data.WeightA.W02 + 2 * d22.W12 * data.WeightA.W12 + d12.M21 * data.WeightA.W22;
+                    var h23 = 4 * d12.M20 * data.WeightA.W01 + 2 * d11.W02 * data.WeightA.W02 + 2 * d22.W02 * data.WeightA.W12 + d12.M02 * data.WeightA.W22;
 
-                    var h04 = 4 * d11.W22 * dat.WeightA.W00 + 4 * d12.M22 * dat.WeightA.W02 + d22.W22 * dat.WeightA.W22 + 2 * r0;
-                    var h14 = 4 * d12.M21 * dat.WeightA.W01 + 2 * d11.W12 * dat.WeightA.W02 + 2 * d22.W12 * dat.WeightA.W12 + d12.M12 * dat.WeightA.W22;
-                    var h24 = 4 * d12.M22 * dat.WeightA.W01 + 2 * d11.W22 * dat.WeightA.W02 + 2 * d22.W22 * dat.WeightA.W12 + d12.M22 * dat.WeightA.W22 + r2;
+                    var h04 = 4 * d11.W22 * data.WeightA.W00 + 4 * d12.M22 * data.WeightA.W02 + d22.W22 * data.WeightA.W22 + 2 * r0;
+                    var h14 = 4 * d12.M21 * data.WeightA.W01 + 2 * d11.W12 * data.WeightA.W02 + 2 * d22.W12 * data.WeightA.W12 + d12.M12 * data.WeightA.W22;
+                    var h24 = 4 * d12.M22 * data.WeightA.W01 + 2 * d11.W22 * data.WeightA.W02 + 2 * d22.W22 * data.WeightA.W12 + d12.M22 * data.WeightA.W22 + r2;
 
-                    var h05 = 4 * d22.W00 * dat.WeightA.W11 + 4 * d12.M00 * dat.WeightA.W12 + d11.W00 * dat.WeightA.W22 + 2 * r1;
-                    var h15 = 4 * d22.W01 * dat.WeightA.W11 + 2 * d12.M01 * dat.WeightA.W12 + 2 * d12.M10 * dat.WeightA.W12 + d11.W01 * dat.WeightA.W22;
-                    var h25 = 4 * d22.W02 * dat.WeightA.W11 + 2 * d12.M02 * dat.WeightA.W12 + 2 * d12.M20 * dat.WeightA.W12 + d11.W02 * dat.WeightA.W22;
+                    var h05 = 4 * d22.W00 * data.WeightA.W11 + 4 * d12.M00 * data.WeightA.W12 + d11.W00 * data.WeightA.W22 + 2 * r1;
+                    var h15 = 4 * d22.W01 * data.WeightA.W11 + 2 * d12.M01 * data.WeightA.W12 + 2 * d12.M10 * data.WeightA.W12 + d11.W01 * data.WeightA.W22;
+                    var h25 = 4 * d22.W02 * data.WeightA.W11 + 2 * d12.M02 * data.WeightA.W12 + 2 * d12.M20 * data.WeightA.W12 + d11.W02 * data.WeightA.W22;
 
-                    var h06 = 4 * d22.W11 * dat.WeightA.W11 + 4 * d12.M11 * dat.WeightA.W12 + d11.W11 * dat.WeightA.W22 + 2 * r1;
-                    var h16 = 4 * d22.W12 * dat.WeightA.W11 + 2 * d12.M12 * dat.WeightA.W12 + 2 * d12.M21 * dat.WeightA.W12 + d11.W12 * dat.WeightA.W22;
-                    var h26 = 4 * d22.W22 * dat.WeightA.W11 + 4 * d12.M22 * dat.WeightA.W12 + 2 * r1 + d11.W22 * dat.WeightA.W22;
+                    var h06 = 4 * d22.W11 * data.WeightA.W11 + 4 * d12.M11 * data.WeightA.W12 + d11.W11 * data.WeightA.W22 + 2 * r1;
+                    var h16 = 4 * d22.W12 * data.WeightA.W11 + 2 * d12.M12 * data.WeightA.W12 + 2 * d12.M21 * data.WeightA.W12 + d11.W12 * data.WeightA.W22;
+                    var h26 = 4 * d22.W22 * data.WeightA.W11 + 4 * d12.M22 * data.WeightA.W12 + 2 * r1 + d11.W22 * data.WeightA.W22;
 
                     for (var i = 0; i < n; i++) {
                         var j = i * 3;
 
-                        var nu0 = dat.ShapeFunctions[1, i];
-                        var nv0 = dat.ShapeFunctions[2, i];
+                        var nu0 = data.ShapeFunctions[1, i];
+                        var nv0 = data.ShapeFunctions[2, i];
 
                         var n00 = nu0 * nu0;
                         var n10 = nu0 * nv0;
@@ -183,8 +183,8 @@ namespace EQlib.Core.Objectives {
                         for (var s = i + 1; s < n; s++) {
                             var k = s * 3;
 
-                            var nu1 = dat.ShapeFunctions[1, s];
-                            var nv1 = dat.ShapeFunctions[2, s];
+                            var nu1 = data.ShapeFunctions[1, s];
+                            var nv1 = data.ShapeFunctions[2, s];
 
                             var n01 = nu0 * nu1;
                             var n11 = nu0 * nv1;

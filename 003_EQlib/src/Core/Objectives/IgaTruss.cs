@@ -46,8 +46,8 @@ namespace EQlib.Core.Objectives {
         /// tangent length. A degenerate tangent (refA = 0) gives infinite weights.
         /// </summary>
         public int Add(MatrixX shapeFunctions, double prestress, double weight) {
-            var rhs = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 1);
-            var refA = rhs.Dot(rhs);
+            var a1 = NurbsUtility.EvaluateGeometry(_nodes, shapeFunctions, 1);
+            var refA = a1.Dot(a1);
 
             var inv = 1 / refA;
             // Dividing by refA^2 normalises the squared-length strain. Example: E*A=4, refA=1,
@@ -67,30 +67,30 @@ namespace EQlib.Core.Objectives {
             df.SetZero();
             hm.SetZero();
 
-            var num = _nodes.Count;
-            foreach (var dat in _data) {
-                var rhs = NurbsUtility.EvaluateGeometry(_nodes, dat.ShapeFunctions, 1);
-                var a = rhs.Dot(rhs) - dat.RefA;
+            var count = _nodes.Count;
+            foreach (var data in _data) {
+                var a1 = NurbsUtility.EvaluateGeometry(_nodes, data.ShapeFunctions, 1);
+                var a = a1.Dot(a1) - data.RefA;
 
-                var re = a * dat.WeightA;
+                var re = a * data.WeightA;
 
                 if (request.HasFlag(Request.F)) {
-                    f += 0.5 * re * a + dat.WeightPrestressA * a;
+                    f += 0.5 * re * a + data.WeightPrestressA * a;
                 }
 
                 // Total force term, the derivative of the point energy with respect to a.
-                var r = re + dat.WeightPrestressA;
+                var r = re + data.WeightPrestressA;
 
-                // Gradient of rhs·rhs is 2*rhs, chained through r; rows of shape function index 1
+                // Gradient of a1·a1 is 2*a1, chained through r; rows of shape function index 1
                 // give each node's share.
-                var rx = 2 * rhs.X * r;
-                var ry = 2 * rhs.Y * r;
-                var rz = 2 * rhs.Z * r;
+                var rx = 2 * a1.X * r;
+                var ry = 2 * a1.Y * r;
+                var rz = 2 * a1.Z * r;
 
                 if (request.HasFlag(Request.Df)) {
-                    for (var i = 0; i < num; i++) {
+                    for (var i = 0; i < count; i++) {
                         var j = i * 3;
-                        var v = dat.ShapeFunctions[1, i];
+                        var v = data.ShapeFunctions[1, i];
 
                         df[j] += rx * v;
                         df[j + 1] += ry * v;
@@ -99,38 +99,38 @@ namespace EQlib.Core.Objectives {
                 }
 
                 if (request.HasFlag(Request.Hm)) {
-                    var wa = dat.WeightA;
+                    var wa = data.WeightA;
 
                     // 2*r is added only on the diagonal of each node block, because that is where
-                    // rhs·rhs has nonzero curvature.
-                    var h00 = 4 * wa * rhs.X * rhs.X + 2 * r;
-                    var h01 = 4 * wa * rhs.X * rhs.Y;
-                    var h02 = 4 * wa * rhs.X * rhs.Z;
+                    // a1·a1 has nonzero curvature.
+                    var h00 = 4 * wa * a1.X * a1.X + 2 * r;
+                    var h01 = 4 * wa * a1.X * a1.Y;
+                    var h02 = 4 * wa * a1.X * a1.Z;
 
-                    var h10 = 4 * wa * rhs.Y * rhs.Y + 2 * r;
-                    var h11 = 4 * wa * rhs.Y * rhs.Z;
+                    var h11 = 4 * wa * a1.Y * a1.Y + 2 * r;
+                    var h12 = 4 * wa * a1.Y * a1.Z;
 
-                    var h20 = 4 * wa * rhs.Z * rhs.Z + 2 * r;
+                    var h22 = 4 * wa * a1.Z * a1.Z + 2 * r;
 
-                    for (var i = 0; i < num; i++) {
+                    for (var i = 0; i < count; i++) {
                         var j = i * 3;
 
-                        var nu0 = dat.ShapeFunctions[1, i];
+                        var nu0 = data.ShapeFunctions[1, i];
 
                         var n00 = nu0 * nu0;
                         hm[j, j] += h00 * n00;
                         hm[j, j + 1] += h01 * n00;
                         hm[j, j + 2] += h02 * n00;
 
-                        hm[j + 1, j + 1] += h10 * n00;
-                        hm[j + 1, j + 2] += h11 * n00;
+                        hm[j + 1, j + 1] += h11 * n00;
+                        hm[j + 1, j + 2] += h12 * n00;
 
-                        hm[j + 2, j + 2] += h20 * n00;
+                        hm[j + 2, j + 2] += h22 * n00;
 
                         // Only blocks with k > i are filled; this node-block matrix is symmetric,
                         // so the mirrored lower entries are left out.
-                        for (var k = i + 1; k < num; k++) {
-                            var nu1 = dat.ShapeFunctions[1, k];
+                        for (var k = i + 1; k < count; k++) {
+                            var nu1 = data.ShapeFunctions[1, k];
 
                             var n01 = nu0 * nu1;
 
@@ -140,12 +140,12 @@ namespace EQlib.Core.Objectives {
                             hm[j, l + 2] += h02 * n01;
 
                             hm[j + 1, l] += h01 * n01;
-                            hm[j + 1, l + 1] += h10 * n01;
-                            hm[j + 1, l + 2] += h11 * n01;
+                            hm[j + 1, l + 1] += h11 * n01;
+                            hm[j + 1, l + 2] += h12 * n01;
 
                             hm[j + 2, l] += h02 * n01;
-                            hm[j + 2, l + 1] += h11 * n01;
-                            hm[j + 2, l + 2] += h20 * n01;
+                            hm[j + 2, l + 1] += h12 * n01;
+                            hm[j + 2, l + 2] += h22 * n01;
                         }
                     }
                 }
