@@ -60,12 +60,11 @@ namespace EQlib.DesignElements
 
 		public static LoadNurbsSurfaceElement Create(NurbsSurfaceEntity nurbsSurfaceEntity, BrepFace face, Vector3d load, bool isLocalLoad, Plane? projection, Strategies strategy, string tags)
 		{
-			Guid guid = Guid.NewGuid();
 			// The reference surface is a separate copy, so later solver updates to the entity
 			// leave the reference geometry as it was when created.
 			NurbsSurface refGeometry = (NurbsSurface)nurbsSurfaceEntity.Value.DuplicateShallow();
 
-			return new LoadNurbsSurfaceElement(guid, DesignElement.CreateTags(tags), refGeometry, nurbsSurfaceEntity, face, load, isLocalLoad, projection, strategy);
+			return new LoadNurbsSurfaceElement(Guid.NewGuid(), DesignElement.CreateTags(tags), refGeometry, nurbsSurfaceEntity, face, load, isLocalLoad, projection, strategy);
 		}
 
 		private void UpdateReference()
@@ -74,7 +73,7 @@ namespace EQlib.DesignElements
 			// and j indexes that group's points in the order they were added.
 			for (int i = 0; i < this.Objectives.Count; i++)
 			{
-				LoadIga iga = this.Objectives[i];
+				LoadIga objective = this.Objectives[i];
 				List<SurfaceIntegrator.IntegrationPoint> integrations = this.IntegrationPoints[i].Integrations;
 				for (int j = 0; j < integrations.Count; j++)
 				{
@@ -82,8 +81,7 @@ namespace EQlib.DesignElements
 					double v = integrations[j].V;
 					// With one derivative requested, derivatives[0] and derivatives[1] hold the U
 					// and V tangents used to build the local frame.
-					bool success = this.RefNurbsSurface.Evaluate(u, v, 1, out _, out Vector3d[] derivatives);
-					Utility.AssertTrue(success);
+					Utility.AssertTrue(this.RefNurbsSurface.Evaluate(u, v, 1, out _, out Vector3d[] derivatives));
 					Vector3d tangentU = derivatives[0];
 					Vector3d tangentV = derivatives[1];
 					Plane referenceFrame = new(Point3d.Origin, tangentU, tangentV);
@@ -92,7 +90,7 @@ namespace EQlib.DesignElements
 					Vector3d load = this.IsLocalLoad ? this.Load.X * referenceFrame.XAxis + this.Load.Y * referenceFrame.YAxis + this.Load.Z * referenceFrame.ZAxis : this.Load;
 					// Without a projection plane the load acts on the reference frame itself.
 					Plane projection = this.Projection ?? referenceFrame;
-					iga.UpdateReference(j, tangentU, tangentV, load, projection);
+					objective.UpdateReference(j, tangentU, tangentV, load, projection);
 				}
 			}
 		}
@@ -169,8 +167,7 @@ namespace EQlib.DesignElements
 
 					// Values are copied because the shape function object is reused and
 					// overwritten at the next point.
-					MatrixX values1 = values.DuplicateValues();
-					objective.Add(values1, pt.Weight);
+					objective.Add(values.DuplicateValues(), pt.Weight);
 				}
 
 				this.Objectives.Add(objective);

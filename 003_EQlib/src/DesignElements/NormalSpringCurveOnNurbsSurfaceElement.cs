@@ -63,7 +63,7 @@ namespace EQlib.DesignElements
 			double tolerance = builder.AbsoluteTolerance;
 			// The control mesh is looked up again from the builder rather than taken from the
 			// ControlMesh property.
-			ControlMesh controlMesh = (ControlMesh)builder.ControlMeshes.Find(this.NurbsSurfaceEntity);
+			ControlMesh controlMesh = builder.ControlMeshes.Find(this.NurbsSurfaceEntity);
 
 			int degreeU = surface.Degree(0), degreeV = surface.Degree(1);
 
@@ -99,9 +99,9 @@ namespace EQlib.DesignElements
 
 				// Normals are taken from the current surface when the objectives are built and are
 				// not refreshed after solving.
-				Vector3d normalAt = this.NurbsSurface.NormalAt(u, v);
+				Vector3d normal = this.NurbsSurface.NormalAt(u, v);
 
-				objective.Add(values.DuplicateValues(), normalAt, this.Stiffness);
+				objective.Add(values.DuplicateValues(), normal, this.Stiffness);
 			}
 			builder.AddObjectives(this.Objectives);
 		}

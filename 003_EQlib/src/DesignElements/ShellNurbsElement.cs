@@ -70,12 +70,11 @@ namespace EQlib.DesignElements
 
 		public static ShellNurbsElement Create(NurbsSurfaceEntity nurbsSurfaceEntity, BrepFace face, double thickness, IsotropicMaterial material, Vector3d prestress, NurbsSurface refGeometry, Strategies strategy, string tags)
 		{
-			Guid guid = Guid.NewGuid();
 			// A given reference geometry is used as is; otherwise the current surface is copied,
 			// so the reference starts out undeformed.
 			NurbsSurface refNurbsSurface = refGeometry ?? (NurbsSurface)nurbsSurfaceEntity.Value.DuplicateShallow();
 
-			return new ShellNurbsElement(guid, DesignElement.CreateTags(tags), refNurbsSurface, nurbsSurfaceEntity, face, thickness, material, prestress, strategy);
+			return new ShellNurbsElement(Guid.NewGuid(), DesignElement.CreateTags(tags), refNurbsSurface, nurbsSurfaceEntity, face, thickness, material, prestress, strategy);
 		}
 
 		public override DesignElement Duplicate()
@@ -98,37 +97,35 @@ namespace EQlib.DesignElements
 
 		private void UpdateReference()
 		{
-			double e = this.Material.YoungsModulus, v = this.Material.PoissonsRatio;
+			double e = this.Material.YoungsModulus, nu = this.Material.PoissonsRatio;
 			// Plane stress membrane stiffness factor E/(1-ν²); for E=210000 and ν=0.3 this gives
 			// about 230769.
-			double membraneScale = e / (1 - Math.Pow(v, 2));
+			double membraneScale = e / (1 - Math.Pow(nu, 2));
 			// Weight3 holds the symmetric 3×3 constitutive matrix in upper-triangle order: 11, 12,
 			// 13, 22, 23, 33, with shear (1-ν)/2.
-			Weight3 membraneStiffness = new(membraneScale, v * membraneScale, 0, membraneScale, 0, (1 - v) / 2 * membraneScale);
+			Weight3 membraneStiffness = new(membraneScale, nu * membraneScale, 0, membraneScale, 0, (1 - nu) / 2 * membraneScale);
 			// Bending factor E·t²/(12(1-ν²)); combined with the thickness in the objective, this
 			// gives the usual D = E·t³/(12(1-ν²)).
-			double bendingScale = e * Math.Pow(this.Thickness, 2) / (12 * (1 - Math.Pow(v, 2)));
-			Weight3 bendingStiffness = new(bendingScale, v * bendingScale, 0, bendingScale, 0, (1 - v) / 2 * bendingScale);
+			double bendingScale = e * Math.Pow(this.Thickness, 2) / (12 * (1 - Math.Pow(nu, 2)));
+			Weight3 bendingStiffness = new(bendingScale, nu * bendingScale, 0, bendingScale, 0, (1 - nu) / 2 * bendingScale);
 
 			for (int i = 0; i < this.Objectives.Count; i++)
 			{
-				ShellIga iga = this.Objectives[i];
+				ShellIga objective = this.Objectives[i];
 				List<SurfaceIntegrator.IntegrationPoint> integrations = this.IntegrationPoints[i].Integrations;
 				for (int j = 0; j < integrations.Count; j++)
 				{
 					double u = integrations[j].U;
-					// Named v1 because v already holds the Poisson's ratio.
-					double v1 = integrations[j].V;
+					double v = integrations[j].V;
 					// Second derivatives are needed for curvature; the array order is U, V, UU,
 					// UV, VV.
-					bool success = this.RefNurbsSurface.Evaluate(u, v1, 2, out _, out Vector3d[] derivatives);
-					Utility.AssertTrue(success);
+					Utility.AssertTrue(this.RefNurbsSurface.Evaluate(u, v, 2, out _, out Vector3d[] derivatives));
 					Vector3d tangentU = derivatives[0];
 					Vector3d tangentV = derivatives[1];
 					Vector3d hessianUU = derivatives[2];
 					Vector3d hessianUV = derivatives[3];
 					Vector3d hessianVV = derivatives[4];
-					iga.UpdateReference(j, tangentU, tangentV, hessianUU, hessianUV, hessianVV, membraneStiffness, bendingStiffness, this.Prestress, this.Thickness);
+					objective.UpdateReference(j, tangentU, tangentV, hessianUU, hessianUV, hessianVV, membraneStiffness, bendingStiffness, this.Prestress, this.Thickness);
 				}
 			}
 		}
@@ -178,8 +175,7 @@ namespace EQlib.DesignElements
 						values.Compute(knotsU, knotsV, u, v);
 					}
 
-					MatrixX values1 = values.DuplicateValues();
-					objective.Add(values1, pt.Weight);
+					objective.Add(values.DuplicateValues(), pt.Weight);
 				}
 
 				this.Objectives.Add(objective);
@@ -245,13 +241,13 @@ namespace EQlib.DesignElements
 			yield return this.Face.Brep;
 		}
 
-		public (Mesh Mesh, Vector3d[] ControlPoints) CreateAnalysisMesh(MeshingParameters meshingParameters)
+		public (Mesh Mesh, Vector3d[] Parameters) CreateAnalysisMesh(MeshingParameters meshingParameters)
 		{
 			// The meshes are expected to keep texture coordinates normalised to the face domain,
 			// which are mapped back to surface parameters.
 			Mesh[] meshes = Mesh.CreateFromBrep(this.Face.Brep, meshingParameters);
 
-			List<Vector3d> controlPoints = new();
+			List<Vector3d> parameters = new();
 			Surface underlyingSurface = this.Face.UnderlyingSurface();
 			Interval uDomain = underlyingSurface.Domain(0);
 			Interval vDomain = underlyingSurface.Domain(1);
@@ -261,9 +257,9 @@ namespace EQlib.DesignElements
 				{
 					Point2f textureCoordinate = mesh.TextureCoordinates[i];
 					double u = uDomain.ParameterAt(textureCoordinate.X), v = vDomain.ParameterAt(textureCoordinate.Y);
-					// These "control points" hold (u, v, 0) parameters per vertex, in the same
+					// These hold (u, v, 0) parameters per vertex, in the same
 					// order as the vertices after Append.
-					controlPoints.Add(new Vector3d(u, v, 0));
+					parameters.Add(new Vector3d(u, v, 0));
 				}
 			}
 
@@ -274,7 +270,7 @@ namespace EQlib.DesignElements
 				meshes[0].Append(meshes[i]);
 			}
 
-			return (meshes[0], controlPoints.ToArray());
+			return (meshes[0], parameters.ToArray());
 		}
 	}
 }

@@ -31,13 +31,13 @@ namespace EQlib.Integration
         {
             Brep brep = edge.Brep;
 
-            int[] tis = edge.TrimIndices();
-            if (tis.Length != 2)
+            int[] trimIndices = edge.TrimIndices();
+            if (trimIndices.Length != 2)
             {
                 throw new System.Exception();
             }
-            BrepTrim trimA = brep.Trims[tis[0]];
-            BrepTrim trimB = brep.Trims[tis[1]];
+            BrepTrim trimA = brep.Trims[trimIndices[0]];
+            BrepTrim trimB = brep.Trims[trimIndices[1]];
             // Trim curves live in the face's (u, v) parameter plane; raising them to three
             // dimensions keeps X and Y as u and v for later evaluation.
             NurbsCurve curveA = trimA.TrimCurve.ToNurbsCurve();
@@ -65,8 +65,6 @@ namespace EQlib.Integration
 
         public static IEnumerable<IntegrationPoint> Compute(NurbsSurface surfaceA, Curve curveA, NurbsSurface surfaceB, Curve curveB, int order, double tolerance)
         {
-            int localCount = order;
-
             // Break parameters are gathered on both sides, each mapped to the other curve through
             // its physical point, so every span lies in one knot span of both surfaces.
             List<double> ta = IntegrationHelper.SpanIntersections(surfaceA, curveA, 0.0001);
@@ -75,14 +73,14 @@ namespace EQlib.Integration
             foreach (double t in ta)
             {
                 Point3d p = PointAt(surfaceA, curveA, t);
-                double u = Project(surfaceB, curveB, p);
-                tas.Add((t, u));
+                double tB = Project(surfaceB, curveB, p);
+                tas.Add((t, tB));
             }
             foreach (double t in tb)
             {
                 Point3d p = PointAt(surfaceB, curveB, t);
-                double u = Project(surfaceA, curveA, p);
-                tas.Add((u, t));
+                double tA = Project(surfaceA, curveA, p);
+                tas.Add((tA, t));
             }
 
             var comparer = new ParameterComparer(surfaceA, curveA, tolerance);
@@ -98,23 +96,23 @@ namespace EQlib.Integration
             // points are produced.
             for (int span = 0; span < spans.Count - 1; span++)
             {
-                var va0 = spans[span];
-                var va1 = spans[span + 1];
-                var vb0 = curveA.PointAt(va0.A);
-                var vb1 = curveA.PointAt(va1.A);
-                var vc0 = curveB.PointAt(va0.B);
-                var vc1 = curveB.PointAt(va1.B);
+                var break0 = spans[span];
+                var break1 = spans[span + 1];
+                var uvA0 = curveA.PointAt(break0.A);
+                var uvA1 = curveA.PointAt(break1.A);
+                var uvB0 = curveB.PointAt(break0.B);
+                var uvB1 = curveB.PointAt(break1.B);
                 // Knot spans are looked up at the span's midpoint in (u, v), which avoids the
                 // ambiguity of a break lying exactly on a knot.
-                int spanUA = knotsUA.UpperSpan((vb0.X + vb1.X) / 2.0);
-                int spanVA = knotsVA.UpperSpan((vb0.Y + vb1.Y) / 2.0);
-                int spanUB = knotsUB.UpperSpan((vc0.X + vc1.X) / 2.0);
-                int spanVB = knotsVB.UpperSpan((vc0.Y + vc1.Y) / 2.0);
+                int spanUA = knotsUA.UpperSpan((uvA0.X + uvA1.X) / 2.0);
+                int spanVA = knotsVA.UpperSpan((uvA0.Y + uvA1.Y) / 2.0);
+                int spanUB = knotsUB.UpperSpan((uvB0.X + uvB1.X) / 2.0);
+                int spanVB = knotsVB.UpperSpan((uvB0.Y + uvB1.Y) / 2.0);
 
                 // Gauss points are placed on curve A's parameter only; the matching curve B
                 // parameter comes from projection, so the weight covers dt on curve A alone,
                 // without any arc length factor.
-                var integrationPoints = GaussLegendre.IntegrationPoints(order, va0.A, va1.A);
+                var integrationPoints = GaussLegendre.IntegrationPoints(order, break0.A, break1.A);
                 for (int localIndex = 0; localIndex < integrationPoints.Length; localIndex++)
                 {
                     double t = integrationPoints[localIndex].Item1;
@@ -123,7 +121,7 @@ namespace EQlib.Integration
                     // Projection goes to surface B first, then to curve B in B's parameter plane;
                     // the returned q, s and w are closest points, not exact correspondences.
                     double q = Project(surfaceB, curveB, p, out double s, out double w);
-                    yield return new IntegrationPoint(localIndex, localCount, spanUA, spanVA, spanUB, spanVB, t, q, u, v, s, w, weight);
+                    yield return new IntegrationPoint(localIndex, order, spanUA, spanVA, spanUB, spanVB, t, q, u, v, s, w, weight);
                 }
             }
         }
@@ -149,16 +147,16 @@ namespace EQlib.Integration
         private static double Project(NurbsSurface surface, Curve curve, Point3d p)
         {
             surface.ClosestPoint(p, out double u, out double v);
-            var u0 = new Point3d(u, v, 0.0);
-            curve.ClosestPoint(u0, out var t);
+            var uv = new Point3d(u, v, 0.0);
+            curve.ClosestPoint(uv, out var t);
             return t;
         }
 
         private static double Project(NurbsSurface surface, Curve curve, Point3d p, out double u, out double v)
         {
             surface.ClosestPoint(p, out u, out v);
-            var u0 = new Point3d(u, v, 0.0);
-            curve.ClosestPoint(u0, out var t);
+            var uv = new Point3d(u, v, 0.0);
+            curve.ClosestPoint(uv, out var t);
             return t;
         }
 

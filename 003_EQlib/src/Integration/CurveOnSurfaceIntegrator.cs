@@ -28,7 +28,6 @@ namespace EQlib.Integration
 
         public static IEnumerable<IntegrationPoint> Compute(NurbsSurface surface, Curve curve, int order, double tolerance)
         {
-            int localCount = order;
             // The curve is changed in place, so the caller's curve ends up three dimensional.
             curve.ChangeDimension(3);
 
@@ -38,25 +37,24 @@ namespace EQlib.Integration
                 double ta = intersections[span];
                 double tb = intersections[span + 1];
                 var integrationPoints = GaussLegendre.IntegrationPoints(order, ta, tb);
-                // localIndex and i always match; both run from 0 to order minus 1.
-                for (int localIndex = 0, i = 0; i < order; localIndex++, i++)
+                for (int i = 0; i < order; i++)
                 {
                     double t = integrationPoints[i].Item1;
                     // Index 0 holds the position, which is (u, v) in X and Y; index 1 holds the
                     // tangent d(u, v)/dt.
-                    Vector3d[] t0 = curve.DerivativeAt(t, 1);
-                    var d = t0[1];
-                    var p = t0[0];
-                    surface.Evaluate(p.X, p.Y, 1, out Point3d s, out Vector3d[] ids);
+                    Vector3d[] curveDerivatives = curve.DerivativeAt(t, 1);
+                    var d = curveDerivatives[1];
+                    var p = curveDerivatives[0];
+                    surface.Evaluate(p.X, p.Y, 1, out _, out Vector3d[] surfaceDerivatives);
                     // The chain rule gives dS/dt = S_u·du/dt + S_v·dv/dt; its length turns the
                     // Gauss weight in t into a weight in arc length on the surface.
-                    Vector3d dp = (d.X * ids[0]) + (d.Y * ids[1]);  // dS/dt at p.
+                    Vector3d dp = (d.X * surfaceDerivatives[0]) + (d.Y * surfaceDerivatives[1]);  // dS/dt at p.
                     double dpm = dp.Length;
                     double u = p.X;
                     double v = p.Y;
                     double du = d.X;
                     double dv = d.Y;
-                    yield return new IntegrationPoint(localIndex, localCount, span, t, u, v, du, dv, dpm * integrationPoints[i].Item2);
+                    yield return new IntegrationPoint(i, order, span, t, u, v, du, dv, dpm * integrationPoints[i].Item2);
                 }
             }
         }

@@ -182,17 +182,16 @@ public class SurfaceIntegrator
         else
         {
             var contours = new List<PolylineCurve>(face.Loops.Count);
-            foreach (var curve in face.Loops)
+            foreach (var loop in face.Loops)
             {
-                var parameterCurve = curve.To2dCurve();
+                var parameterCurve = loop.To2dCurve();
                 var cos = CurveOnSurface.Create(surface, parameterCurve);
                 var tess = cos.Tessellation(tolerance);
                 // Tessellation parameters are evaluated on the 2d curve, so the contours lie in
                 // surface parameter space, not in 3d.
-                var polyline = tess.Select(o => parameterCurve.PointAt(o.Item1));
+                var polyline = tess.Select(o => parameterCurve.PointAt(o.T));
 
-                var poly = new PolylineCurve(polyline);
-                contours.Add(poly);
+                contours.Add(new PolylineCurve(polyline));
             }
 
             return Compute(surface, contours, tolerance);
@@ -357,11 +356,11 @@ public class SurfaceIntegrator
                         // -1 is passed instead of a count.
                         int localCount = -1;
 
-                        var seg = Earcut.Tessellate(pts, holes);
+                        var triangles = Earcut.Tessellate(pts, holes);
 
-                        for (int i = 0; i < seg.Count; i += 3)
+                        for (int i = 0; i < triangles.Count; i += 3)
                         {
-                            mesh.Faces.AddFace(seg[i + 0], seg[i + 1], seg[i + 2]);
+                            mesh.Faces.AddFace(triangles[i + 0], triangles[i + 1], triangles[i + 2]);
                         }
 
                         // Adjacent triangles are merged into quads where the angle criterion

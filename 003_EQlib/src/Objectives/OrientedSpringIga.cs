@@ -107,12 +107,12 @@ namespace EQlib.Objectives
 
                     for (int i = 0; i < count; i++)
                     {
-                        var i4 = i * 3;
-                        var shapes = data.ShapeFunctions[0, i];
+                        var i3 = i * 3;
+                        var shape = data.ShapeFunctions[0, i];
 
-                        df[i4 + 0] += w0 * shapes;
-                        df[i4 + 1] += w1 * shapes;
-                        df[i4 + 2] += w2 * shapes;
+                        df[i3 + 0] += w0 * shape;
+                        df[i3 + 1] += w1 * shape;
+                        df[i3 + 2] += w2 * shape;
                     }
                 }
                 if (request.HasFlag(Request.Hm))

@@ -67,9 +67,9 @@ internal class ShellIga : Objective
         var data = DataList[i];
 
         // CartesianTransformation maps the strain components measured along the curvilinear base
-        // vectors a1, a2 into a local Cartesian frame; the out value direction is stored as the
+        // vectors a1, a2 into a local Cartesian frame; the out value refA is stored as the
         // membrane reference the current metric is measured against.
-        var t = Matrix3.CartesianTransformation(a1, a2, out var direction);
+        var t = Matrix3.CartesianTransformation(a1, a2, out var refA);
 
         // commit to interim data
         var da = 0.5 * LinearAlgebra.Norm(LinearAlgebra.Cross(a1, a2)) * thickness * data.Weight;
@@ -82,16 +82,16 @@ internal class ShellIga : Objective
         // then uses y = (a1·a1, a2·a2, a1·a2) minus the reference, which is twice the
         // Green-Lagrange strain for the normal components.
         data.Wm = 0.25 * Weight3.Create(t, cm, da);
-        data.RefAm = direction;
+        data.RefAm = refA;
 
         // The normal must be unit length, because the curvature components are projections of
         // second derivatives on it. If a1 and a2 are parallel, the cross product is zero and the
         // normalisation has nothing to scale.
-        var direction2 = LinearAlgebra.Normalized(LinearAlgebra.Cross(a1, a2));
+        var normal = LinearAlgebra.Normalized(LinearAlgebra.Cross(a1, a2));
         data.Wb = Weight3.Create(t, cb, da);
         // The curvature reference is ordered (a11, a22, a12), projected on the unit normal.
         // Compute builds y2 in the same order from a3, a5 and a4, so that order must match.
-        data.RefAb = new Vector3d(LinearAlgebra.Dot(a11, direction2), LinearAlgebra.Dot(a22, direction2), LinearAlgebra.Dot(a12, direction2));
+        data.RefAb = new Vector3d(LinearAlgebra.Dot(a11, normal), LinearAlgebra.Dot(a22, normal), LinearAlgebra.Dot(a12, normal));
     }
 
     /// <summary>
@@ -110,13 +110,13 @@ internal class ShellIga : Objective
             // rows 3, 4 and 5 for the second derivatives a11, a12 and a22.
             var a1 = NurbsUtility.EvaluateGeometry(Nodes, data.ShapeFunctions, 1);
             var a2 = NurbsUtility.EvaluateGeometry(Nodes, data.ShapeFunctions, 2);
-            var t = Matrix3.CartesianTransformation(a1, a2, out var direction);
+            var t = Matrix3.CartesianTransformation(a1, a2, out var refA);
 
             // commit to interim data
             var da = 0.5 * LinearAlgebra.Norm(LinearAlgebra.Cross(a1, a2)) * thickness * data.Weight;
             data.Vm = 0.5 * t.TransposedDot(prestress) * da;
             data.Wm = 0.25 * Weight3.Create(t, c, da); // m.T c m * A
-            data.RefAm = direction;
+            data.RefAm = refA;
 
             var a = LinearAlgebra.Normalized(LinearAlgebra.Cross(a1, a2));
             var a11 = NurbsUtility.EvaluateGeometry(Nodes, data.ShapeFunctions, 3);
@@ -432,7 +432,7 @@ internal class ShellIga : Objective
 
             // kjl gathers the full stiffness with respect to the base vector entries j and l (1..6
             // = a1.xyz, a2.xyz). It is the normal-based bending part here; the membrane part is
-            // added at 440.
+            // added below.
             double k11 = kxx * dn11 * dn11 + kxy * dn11 * dn21 + kxy * dn21 * dn11 + kxz * dn11 * dn31 + kxz * dn31 * dn11 + kyy * dn21 * dn21 + kyz * dn21 * dn31 + kyz * dn31 * dn21 + kzz * dn31 * dn31 + bx * dd1_11 + by * dd2_11 + bz * dd3_11;
             double k12 = kxx * dn11 * dn12 + kxy * dn11 * dn22 + kxy * dn21 * dn12 + kxz * dn11 * dn32 + kxz * dn31 * dn12 + kyy * dn21 * dn22 + kyz * dn21 * dn32 + kyz * dn31 * dn22 + kzz * dn31 * dn32 + bx * dd1_12 + by * dd2_12 + bz * dd3_12;
             double k13 = kxx * dn11 * dn13 + kxy * dn11 * dn23 + kxy * dn21 * dn13 + kxz * dn11 * dn33 + kxz * dn31 * dn13 + kyy * dn21 * dn23 + kyz * dn21 * dn33 + kyz * dn31 * dn23 + kzz * dn31 * dn33 + bx * dd1_13 + by * dd2_13 + bz * dd3_13;
