@@ -52,41 +52,29 @@ namespace EQlib.Differentiation
     /// <summary>
     /// Each component is scaled by the same factor, so a zero factor gives a zero vector.
     /// </summary>
-    public static D12Vector3 operator *(double rhs, D12Vector3 lhs)
+    public static D12Vector3 operator *(double lhs, D12Vector3 rhs)
     {
-      var X = lhs.X * rhs;
-      var Y = lhs.Y * rhs;
-      var Z = lhs.Z * rhs;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(rhs.X * lhs, rhs.Y * lhs, rhs.Z * lhs);
     }
 
-    public static D12Vector3 operator *(D12Scalar rhs, D12Vector3 lhs)
+    public static D12Vector3 operator *(D12Scalar lhs, D12Vector3 rhs)
     {
-      var X = lhs.X * rhs;
-      var Y = lhs.Y * rhs;
-      var Z = lhs.Z * rhs;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(rhs.X * lhs, rhs.Y * lhs, rhs.Z * lhs);
     }
 
     /// <summary>
     /// Forwards to the scalar-first overload, so both operand orders give the same result.
     /// </summary>
-    public static D12Vector3 operator *(D12Vector3 rhs, D12Scalar lhs) => lhs * rhs;
+    public static D12Vector3 operator *(D12Vector3 lhs, D12Scalar rhs) => rhs * lhs;
 
     public static D12Vector3 operator +(D12Vector3 lhs, D12Vector3 rhs)
     {
-      var X = lhs.X + rhs.X;
-      var Y = lhs.Y + rhs.Y;
-      var Z = lhs.Z + rhs.Z;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(lhs.X + rhs.X, lhs.Y + rhs.Y, lhs.Z + rhs.Z);
     }
 
     public static D12Vector3 operator -(D12Vector3 lhs, D12Vector3 rhs)
     {
-      var X = lhs.X - rhs.X;
-      var Y = lhs.Y - rhs.Y;
-      var Z = lhs.Z - rhs.Z;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(lhs.X - rhs.X, lhs.Y - rhs.Y, lhs.Z - rhs.Z);
     }
 
     /// <summary>
@@ -96,18 +84,12 @@ namespace EQlib.Differentiation
 
     public static D12Vector3 operator /(D12Vector3 lhs, double rhs)
     {
-      var X = lhs.X / rhs;
-      var Y = lhs.Y / rhs;
-      var Z = lhs.Z / rhs;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(lhs.X / rhs, lhs.Y / rhs, lhs.Z / rhs);
     }
 
     public static D12Vector3 operator /(D12Vector3 lhs, D12Scalar rhs)
     {
-      var X = lhs.X / rhs;
-      var Y = lhs.Y / rhs;
-      var Z = lhs.Z / rhs;
-      return new D12Vector3(X, Y, Z);
+      return new D12Vector3(lhs.X / rhs, lhs.Y / rhs, lhs.Z / rhs);
     }
   }
 }
