@@ -1,5 +1,3 @@
-using EQlib.Mathematics;
-
 namespace EQlib.Differentiation
 {
     public static partial class MathD
@@ -24,7 +22,8 @@ namespace EQlib.Differentiation
             // All 10 gradient entries and all 55 upper-triangle Hessian entries are set here. If
             // new fields are added to the type, they must be scaled here too, or they will not
             // match the value.
-            var newScalar = new DD10Scalar(a.Constant * b)
+            // Returns a new scalar, and the input a is not modified here.
+            return new DD10Scalar(a.Constant * b)
             {
                 D0 = b2 * a.D0,
                 D1 = b2 * a.D1,
@@ -102,8 +101,6 @@ namespace EQlib.Differentiation
 
                 D9D9 = b2 * a.D9D9,
             };
-            // Returns a new scalar, and the input a is not modified here.
-            return newScalar;
         }
 
         /// <summary>
@@ -240,7 +237,7 @@ namespace EQlib.Differentiation
 
             // Scales the value, the 11 first derivatives and the 66 upper-triangle second
             // derivatives by a.
-            var newScalar = new DD11Scalar(a * b.Constant)
+            return new DD11Scalar(a * b.Constant)
             {
                 D0 = b2 * b.D0,
                 D1 = b2 * b.D1,
@@ -331,7 +328,6 @@ namespace EQlib.Differentiation
 
                 D10D10 = b2 * b.D10D10,
             };
-            return newScalar;
         }
 
 
@@ -350,7 +346,7 @@ namespace EQlib.Differentiation
 
             // The 11 first derivatives and 66 second-derivative entries are each multiplied once
             // by b, with no cross terms, because b is constant.
-            var newScalar = new DD11Scalar(a.Constant * b)
+            return new DD11Scalar(a.Constant * b)
             {
                 D0 = b2 * a.D0,
                 D1 = b2 * a.D1,
@@ -441,7 +437,6 @@ namespace EQlib.Differentiation
 
                 D10D10 = b2 * a.D10D10,
             };
-            return newScalar;
         }
 
         /// <summary>
@@ -586,7 +581,7 @@ namespace EQlib.Differentiation
 
             // Scales the value, the 12 first derivatives and the 78 upper-triangle second
             // derivatives by a.
-            var newScalar = new DD12Scalar(a * b.Constant)
+            return new DD12Scalar(a * b.Constant)
             {
                 D0 = b2 * b.D0,
                 D1 = b2 * b.D1,
@@ -691,7 +686,6 @@ namespace EQlib.Differentiation
 
                 D11D11 = b2 * b.D11D11,
             };
-            return newScalar;
         }
 
 
@@ -710,7 +704,7 @@ namespace EQlib.Differentiation
 
             // All 12 gradient entries and all 78 entries DiDj with i ≤ j are set. Any entry left
             // out here would not be scaled along with the value.
-            var newScalar = new DD12Scalar(a.Constant * b)
+            return new DD12Scalar(a.Constant * b)
             {
                 D0 = b2 * a.D0,
                 D1 = b2 * a.D1,
@@ -815,7 +809,6 @@ namespace EQlib.Differentiation
 
                 D11D11 = b2 * a.D11D11,
             };
-            return newScalar;
         }
         #endregion
     }
